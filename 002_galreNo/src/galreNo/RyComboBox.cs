@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace galreNo
+{
+	[ToolboxBitmap(typeof(ComboBox))]
+	public class RyComboBox: ComboBox
+	{
+		#region "API"
+
+		[DllImport("user32.dll ", EntryPoint = "GetWindowDC")]
+		private static extern System.IntPtr GetWindowDC(System.IntPtr hWnd);
+
+		[DllImport("user32.dll ", EntryPoint = "ReleaseDC")]
+		private static extern int ReleaseDC(System.IntPtr hWnd, System.IntPtr hDC);
+
+		#endregion
+		/// <summary>
+		/// Undo history, newest entry at index 0; LimitUndo trims from the tail, so the oldest
+		/// entries are dropped first.
+		/// </summary>
+		private List<UndoRedoInfo> mUndoList = new List<UndoRedoInfo>();
+		private Stack<UndoRedoInfo> mRedoStack = new Stack<UndoRedoInfo>();
+		/// <summary>
+		/// Starts as an empty snapshot at cursor 0. Undo overwrites it with the restored state;
+		/// Redo leaves it unchanged.
+		/// </summary>
+		private UndoRedoInfo mLastInfo = new UndoRedoInfo("", 0);
+		private int mMaxUndoRedoSteps = 50;
+
+		#region " Undo "
+		/// <summary>
+		/// No bounds check. A value of 0 makes LimitUndo empty the whole list on the next Redo, and
+		/// a negative value makes RemoveAt throw once the list holds any entry.
+		/// </summary>
+		public int MaxUndoRedoSteps {
+			get { return mMaxUndoRedoSteps; }
+			set { mMaxUndoRedoSteps = value; }
+		}
+
+		/// <summary>
+		/// Clear Undo and Redo stacks.
+		/// </summary>
+		public void ClearUndoAndRedo()
+		{
+			mUndoList.Clear();
+			mRedoStack.Clear();
+		}
+
+		/// <summary>
+		/// Returns True if an Undo operation is available.
+		/// </summary>
+		public bool CanUndo {
+			get { return (mUndoList.Count > 0); }
+		}
+
+		/// <summary>
+		/// Returns True if a Redo operation is available.
+		/// </summary>
+		public bool CanRedo {
+			get { return (mRedoStack.Count > 0); }
+		}
+
+		/// <summary>
+		/// Undo the last change.
+		/// </summary>
+		public void Undo()
+		{
+			// Undo takes from the front of mUndoList. Nothing in this file adds entries except
+			// Redo, which inserts at the front.
+			if (!CanUndo)
+				return;
+			// The current state is saved before Text is overwritten, so Redo can return to it.
+			mRedoStack.Push(new UndoRedoInfo(this.Text, SelectionStart));
+			UndoRedoInfo info = mUndoList[0];
+			mUndoList.RemoveAt(0);
+			this.Text = info.Text;
+			SelectionStart = info.CursorLocation;
+			mLastInfo = info;
+		}
+
+		/// <summary>
+		/// Redo the last undone change.
+		/// </summary>
+		public void Redo()
+		{
+			if (!CanRedo)
+				return;
+			// The current state goes back to the front of the undo list before the redo state is
+			// applied. The list is trimmed immediately, because this is where it grows.
+			mUndoList.Insert(0, new UndoRedoInfo(this.Text, SelectionStart));
+			LimitUndo();
+			UndoRedoInfo info = mRedoStack.Pop();
+			this.Text = info.Text;
+			SelectionStart = info.CursorLocation;
+		}
+
+		private void LimitUndo()
+		{
+			// Example: with 50 steps and 51 entries, the entry at index 50 (the oldest) is removed
+			// once.
+			while (mUndoList.Count > mMaxUndoRedoSteps) {
+				mUndoList.RemoveAt(mMaxUndoRedoSteps);
+			}
+		}
+
+		private class UndoRedoInfo
+		{
+
+			public readonly int CursorLocation;
+			public readonly string Text;
+
+			public UndoRedoInfo(string text, int cursorLoc)
+			{
+				Text = text;
+				CursorLocation = cursorLoc;
+			}
+
+		}
+		#endregion
+
+		public RyComboBox()
+		{
+			DoubleBuffered = true;
+			this.FlatStyle = FlatStyle.Flat;
+			this.DrawMode = DrawMode.OwnerDrawFixed;
+			// The Selected state only paints a highlight because DrawMode is OwnerDrawFixed. A
+			// negative Index occurs when there is nothing to draw, such as an empty list.
+			this.DrawItem += new DrawItemEventHandler((sender, e) => {
+				if (e.Index < 0)
+					return;
+				Rectangle r = new Rectangle();
+				if ((e.State & DrawItemState.Selected) != 0) {
+					LinearGradientBrush gb = new LinearGradientBrush(e.Bounds, 
+						  Color.FromArgb(255, 251, 237),
+						  Color.FromArgb(255, 236, 181), 
+					      LinearGradientMode.Vertical);
+					// The highlight starts at x=3 and is narrowed by 5 px and shortened by 2 px,
+					// which leaves a margin inside the row.
+					Rectangle rs = new Rectangle(3, e.Bounds.Y, e.Bounds.Width - 5, e.Bounds.Height - 2);
+
+					e.Graphics.FillRectangle(gb, rs);
+
+					//框
+					Pen p = new Pen(Color.FromArgb(229, 195, 101));
+					e.Graphics.DrawRectangle(p, rs);
+
+				} else {
+					SolidBrush b = new SolidBrush(Color.FromArgb(255, 255, 255));
+					e.Graphics.FillRectangle(b, e.Bounds);
+				}
+				//返回文字区域
+				r = new Rectangle(2, e.Bounds.Y + 1, e.Bounds.Width, e.Bounds.Height - 2);
+				// Items may be clsCbbItem, ComboPopupItem or any other object. Only the first two
+				// can show an icon; any other object is drawn as text alone.
+				clsCbbItem i = this.Items[e.Index] as clsCbbItem;
+				if (i != null) {
+					if (i.Img != null) {
+						//先画图标
+						Rectangle rimg = new Rectangle(6, e.Bounds.Y + 3, 16, 16);
+						e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+						e.Graphics.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
+						e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+						e.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.Half;
+						e.Graphics.DrawImage(i.Img, rimg);
+
+						//重排文字区域
+						r = new Rectangle(rimg.Right + 2, rimg.Y, e.Bounds.Width - rimg.Width, e.Bounds.Height);
+					}
+				} else {
+					ComboPopupItem i2 = this.Items[e.Index] as ComboPopupItem;
+					if (i2 != null) {
+						Image img = i2.Image;
+						if (img != null) {
+							//先画图标
+							Rectangle rimg = new Rectangle(6, e.Bounds.Y + 3, 16, 16);
+							e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+							e.Graphics.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
+							e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+							e.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.Half;
+							e.Graphics.DrawImage(img, rimg);
+
+							//重排文字区域
+							r = new Rectangle(rimg.Right + 2, rimg.Y, e.Bounds.Width - rimg.Width, e.Bounds.Height);
+						}
+					}
+				}
+
+				String s = this.Items[e.Index].ToString();
+				StringFormat sf = new StringFormat();
+				sf.LineAlignment = StringAlignment.Center;
+
+				TextFormatFlags f = TextFormatFlags.VerticalCenter;
+
+				TextRenderer.DrawText(e.Graphics, s, this.Font, r, Color.Black, Color.Transparent, f);
+
+			});
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			base.WndProc(ref m);
+			// The border is drawn after the base paint so it sits on top: 0xf is WM_PAINT and 307
+			// is WM_CTLCOLOREDIT. GetWindowDC covers the whole window, non-client area included,
+			// and each DC obtained is released with ReleaseDC.
+			if ((m.Msg == 0xf || m.Msg == 307)) {
+				IntPtr hdc = GetWindowDC(m.HWnd);
+				if (hdc.ToInt32() == 0)
+					return;
+				ControlPaint.DrawBorder(Graphics.FromHdc(hdc), new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
+				ReleaseDC(m.HWnd, hdc);
+			}
+		}
+	}
+	public class ComboPopupItem
+	{
+		public string Text { get; set; } = "";
+		public Image Image { get; set; }
+		public int ValueInt1 { get; set; }
+
+		public string ValueStr1 { get; set; } = "";
+		public long ValueLong1 { get; set; }
+		public Object Tag { get; set; }
+		public override string ToString()
+		{
+			return Text;
+		}
+	}
+}
