@@ -49,7 +49,7 @@ namespace TimeClock
         /// <summary>
         /// 数据提供类型
         /// </summary>
-        public static DataProvider.DataProviderType dataType = DataProvider.DataProviderType.SQLite;
+        public static DataProvider.DataProviderType dataType = DataProvider.DataProviderType.SQLiteDataProvider;
 
         /// <summary>
         /// 创建数据提供{驱动}
@@ -60,7 +60,7 @@ namespace TimeClock
         {
             switch (dataProviderType)
             {
-                case DataProvider.DataProviderType.SQLite: return new SQLiteDataProvider();
+                case DataProvider.DataProviderType.SQLiteDataProvider: return new SQLiteDataProvider();
             }
 
             return null;

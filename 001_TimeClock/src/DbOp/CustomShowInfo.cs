@@ -1,4 +1,5 @@
 using System;
+using quadaDex;
 
 namespace TimeClock.DbOp
 {
