@@ -276,7 +276,7 @@ namespace TimeClock
                                 frm.LblState.Text = "过期提醒";
                                 frm.LblState.ForeColor = Color.Red;
                                 frm.TxtTitle.Text = dr["MsgTitle"].ToString();
-                                frm.labelTx1.Text = dr["RunTimeStr"].ToString();
+                                frm.labelTx1.Text = dr["MsgText"].ToString();
                                 frm.LblCloseTime.Visible = false;
                                 frm.Show();
                                 quadaDex.Storage storage = new Storage(dr["SetXML"].ToString());
@@ -1002,7 +1002,7 @@ namespace TimeClock
                 sql.AddField("EndTime", dt);
                 sql.AddField("stype", stype);
                 sql.AddField("totalSecond", 60);
-                DbInterface.ExecuteNonQuery(sql.GetInsertSQL());
+                DbInterface.ExecuteNonQuery(sql.GetInsertSQL(), sql);
             }
             DbInterface.Free();
         }
