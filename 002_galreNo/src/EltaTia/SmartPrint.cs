@@ -430,7 +430,7 @@ namespace EltaTia
                 e.HasMorePages = false;
                 return;
             }
-            if (MaxPage > 0 && curPageIndex >= MaxPage)
+            if (MaxPage >= 0 && curPageIndex >= MaxPage)
             {
                 e.HasMorePages = false;
                 return;

@@ -73,14 +73,16 @@ namespace EltaTia
                 _SmartPrint.IsPreview = false;
                 if (printDialog1.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.SomePages)
                 {
-                    _SmartPrint.curPageIndex = printDialog1.PrinterSettings.FromPage;
-                    _SmartPrint.MaxPage = printDialog1.PrinterSettings.ToPage;
+                    _SmartPrint.curPageIndex = printDialog1.PrinterSettings.FromPage - 1;
+                    _SmartPrint.MaxPage = printDialog1.PrinterSettings.ToPage - 1;
                 }
                 else
                 {
                     _SmartPrint.curPageIndex = 0;
                     _SmartPrint.MaxPage = -1;
                 }
+                //预览控件(Mono)不还原文档的PrintController,打印前换回标准打印
+                printPreviewControl1.Document.PrintController = new System.Drawing.Printing.StandardPrintController();
                 printPreviewControl1.Document.Print();
             }
         }
