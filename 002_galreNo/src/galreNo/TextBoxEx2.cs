@@ -245,8 +245,8 @@ namespace galreNo
             if (this.Text.Length > 0 && this.txtInfo.SelectionLength > 0)
             {
                 // The selection is URL encoded before being appended as the query parameter.
-                PelvaBex.OpenUrl("https://www.baidu.com/s?ie=utf-8&wd=" +
-                                IxreRio.WebDecode.UrlEncode(this.txtInfo.SelectedText));
+                RyFiles.OpenUrl("https://www.baidu.com/s?ie=utf-8&wd=" +
+                                RyWeb.WebDecode.UrlEncode(this.txtInfo.SelectedText));
             }
         }
 

@@ -32,6 +32,12 @@ namespace galreNo
         Pressed         
     }
 
+    //========== 圆角 ==========
+    public enum RoundStyle
+    {
+        None//无圆角
+    }
+
     public enum SkinColor
     {
         Default,
