@@ -428,7 +428,7 @@ namespace TimeClock.DbOp
         }
         private void FrmTip_Load(object sender, EventArgs e)
         {
-
+            timer1.Start();
         }
         /// <summary>
         /// Turns a count of seconds into hours, minutes and seconds text, leaving out zero parts.

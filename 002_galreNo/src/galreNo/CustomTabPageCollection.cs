@@ -72,9 +72,9 @@ namespace galreNo
         {
             // The removing event is raised only for a non-null page that is currently in the
             // collection.
-            if (value != null && Contains(value))
+            if (value != null && Contains(value) && OnTabPageRemoving(value))
             {
-                OnTabPageRemoving(value);
+                return false;
             }
             base.Remove(value);
             return true;
@@ -120,15 +120,17 @@ namespace galreNo
             }
         }
 
-        protected virtual void OnTabPageRemoving(ChromeTabPage page)
+        protected virtual bool OnTabPageRemoving(ChromeTabPage page)
         {
             // Copying the delegate to a local means a handler removed between the null check and
             // the call cannot cause a NullReferenceException.
             EventHandler<TabPageCancelEventArgs> handler = TabPageRemoving;
+            TabPageCancelEventArgs e = new TabPageCancelEventArgs(page);
             if (handler != null)
             {
-                handler(this, new TabPageCancelEventArgs(page));
+                handler(this, e);
             }
+            return e.Cancel;
         }
     }
     public class TabPageCancelEventArgs : EventArgs

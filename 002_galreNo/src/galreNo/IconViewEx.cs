@@ -319,8 +319,8 @@ namespace galreNo
             }
             else
             {
-                x += (iconsize - iconRect.Width) / 2;
                 iconRect.Width = (int)((double)image.Width / image.Height * iconRect.Height);
+                x += (iconsize - iconRect.Width) / 2;
             }
 
             iconRect.X = x;

@@ -26,15 +26,15 @@ namespace galreNo
 		private List<UndoRedoInfo> mUndoList = new List<UndoRedoInfo>();
 		private Stack<UndoRedoInfo> mRedoStack = new Stack<UndoRedoInfo>();
 		/// <summary>
-		/// Starts as an empty snapshot at cursor 0. Undo overwrites it with the restored state;
-		/// Redo leaves it unchanged.
+		/// Starts as an empty snapshot at cursor 0. Undo and Redo overwrite it with the restored
+		/// state before setting Text, so OnTextChanged does not record their own change.
 		/// </summary>
 		private UndoRedoInfo mLastInfo = new UndoRedoInfo("", 0);
 		private int mMaxUndoRedoSteps = 50;
 
 		#region " Undo "
 		/// <summary>
-		/// No bounds check. A value of 0 makes LimitUndo empty the whole list on the next Redo, and
+		/// No bounds check. A value of 0 makes LimitUndo empty the whole list on the next change, and
 		/// a negative value makes RemoveAt throw once the list holds any entry.
 		/// </summary>
 		public int MaxUndoRedoSteps {
@@ -70,17 +70,16 @@ namespace galreNo
 		/// </summary>
 		public void Undo()
 		{
-			// Undo takes from the front of mUndoList. Nothing in this file adds entries except
-			// Redo, which inserts at the front.
+			// Undo takes from the front of mUndoList, where OnTextChanged and Redo insert.
 			if (!CanUndo)
 				return;
 			// The current state is saved before Text is overwritten, so Redo can return to it.
 			mRedoStack.Push(new UndoRedoInfo(this.Text, SelectionStart));
 			UndoRedoInfo info = mUndoList[0];
 			mUndoList.RemoveAt(0);
+			mLastInfo = info;
 			this.Text = info.Text;
 			SelectionStart = info.CursorLocation;
-			mLastInfo = info;
 		}
 
 		/// <summary>
@@ -95,8 +94,21 @@ namespace galreNo
 			mUndoList.Insert(0, new UndoRedoInfo(this.Text, SelectionStart));
 			LimitUndo();
 			UndoRedoInfo info = mRedoStack.Pop();
+			mLastInfo = info;
 			this.Text = info.Text;
 			SelectionStart = info.CursorLocation;
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			// A change away from the last recorded state pushes that state and clears the redo stack.
+			if (Text != mLastInfo.Text) {
+				mRedoStack.Clear();
+				mUndoList.Insert(0, mLastInfo);
+				LimitUndo();
+				mLastInfo = new UndoRedoInfo(Text, SelectionStart);
+			}
 		}
 
 		private void LimitUndo()

@@ -137,6 +137,7 @@ namespace galreNo
             this.SelectionStart = info.CursorLocation;
 
             this.txtInfo.ScrollToCaret();
+            mLastInfo = info;
 
 
             mIsUndo = false;
