@@ -153,7 +153,9 @@ namespace galreNo
         /// <param name="e"></param>
         protected override void OnDrawItem(DrawListViewItemEventArgs e)
         {
-            Rectangle tempRect = e.Bounds;
+            // The tile is TileSize from the item's corner. Mono's tile bounds cover only the label,
+            // so e.Bounds.Size is not used.
+            Rectangle tempRect = new Rectangle(e.Bounds.Location, TileSize);
             Graphics g = e.Graphics;
 
             //绘制选择框

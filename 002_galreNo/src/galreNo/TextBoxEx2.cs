@@ -255,6 +255,9 @@ namespace galreNo
         public TextBoxEx2()
         {
             InitializeComponent();
+            // Mono gives every TextBox a default ContextMenu, which would be shown instead of
+            // MenuEditor; on Windows it is already null.
+            this.txtInfo.ContextMenu = null;
             this.ChangeSize();
             this.txtInfo.Font = this.Font;
         }
