@@ -137,6 +137,7 @@ namespace galreNo
             this.SelectionStart = info.CursorLocation;
 
             this.txtInfo.ScrollToCaret();
+            mLastInfo = info;
 
 
             mIsUndo = false;
@@ -245,8 +246,8 @@ namespace galreNo
             if (this.Text.Length > 0 && this.txtInfo.SelectionLength > 0)
             {
                 // The selection is URL encoded before being appended as the query parameter.
-                PelvaBex.OpenUrl("https://www.baidu.com/s?ie=utf-8&wd=" +
-                                IxreRio.WebDecode.UrlEncode(this.txtInfo.SelectedText));
+                RyFiles.OpenUrl("https://www.baidu.com/s?ie=utf-8&wd=" +
+                                RyWeb.WebDecode.UrlEncode(this.txtInfo.SelectedText));
             }
         }
 
@@ -254,6 +255,9 @@ namespace galreNo
         public TextBoxEx2()
         {
             InitializeComponent();
+            // Mono gives every TextBox a default ContextMenu, which would be shown instead of
+            // MenuEditor; on Windows it is already null.
+            this.txtInfo.ContextMenu = null;
             this.ChangeSize();
             this.txtInfo.Font = this.Font;
         }
