@@ -134,7 +134,7 @@ namespace TimeClock.Tests
         public void The_minute_tick_fires_due_tips_their_actions_and_usage_logging()
         {
             // The per-minute work runs in seconds 0-19 of a minute.
-            while (DateTime.Now.Second < 1 || DateTime.Now.Second > 14)
+            while (DateTime.Now.Second < 1 || DateTime.Now.Second > 8)
             {
                 Thread.Sleep(200);
             }
