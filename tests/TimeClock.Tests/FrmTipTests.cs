@@ -1,17 +1,16 @@
 using System;
 using System.Data;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using TimeClock.DbOp;
 using Xunit;
+
+using static TimeClock.Tests.RestFormsTests;
 
 namespace TimeClock.Tests
 {
     public class FrmTipTests
     {
-        static T Find<T>(Form frm, string name) where T : Control => (T)frm.Controls.Find(name, true)[0];
-
         static FrmTip Open(string title, int autoCloseMinute)
         {
             Obvitec_Db.CreateTable();
@@ -22,16 +21,6 @@ namespace TimeClock.Tests
             frm.Show();
             Application.DoEvents();
             return frm;
-        }
-
-        static void Pump(Func<bool> done, int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         static DataTable Rows(string title)

@@ -6,16 +6,12 @@ using quadaDex;
 using talveVik;
 using TimeClock.DbOp;
 using Xunit;
+using static TimeClock.Tests.RestFormsTests;
 
 namespace TimeClock.Tests
 {
     public class ManagerTests
     {
-        internal static T Find<T>(Control root, string name) where T : Control
-        {
-            return (T)root.Controls.Find(name, true)[0];
-        }
-
         /// <summary>
         /// Answers the next message box with the given result, as the user's click would.
         /// </summary>
@@ -34,7 +30,7 @@ namespace TimeClock.Tests
             timer.Start();
         }
 
-        static DataRow Row(string title)
+        internal static DataRow Row(string title)
         {
             RyQuickSQL quick = new RyQuickSQL("Dingshi");
             quick.AddParameter("@title", title);

@@ -10,6 +10,7 @@ using quadaDex;
 using talveVik;
 using TimeClock.DbOp;
 using Xunit;
+using static TimeClock.Tests.ManagerTests;
 using static TimeClock.Tests.RestFormsTests;
 
 namespace TimeClock.Tests
@@ -38,13 +39,6 @@ namespace TimeClock.Tests
             int n = quick == null ? db.ExecuteNonQuery(sql) : db.ExecuteNonQuery(sql, quick);
             db.Free();
             return n;
-        }
-
-        static DataRow Row(string title)
-        {
-            RyQuickSQL quick = new RyQuickSQL("Dingshi");
-            quick.AddField("MsgTitle", title);
-            return new DataProvider().GetData(DbTests.Read(Obvitec_Db.SQLConnStr, "select * from Dingshi where MsgTitle=@MsgTitle", quick));
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using quadaDex;
 using talveVik;
 using TimeClock.DbOp;
 using Xunit;
-using static TimeClock.Tests.ManagerTests;
+using static TimeClock.Tests.RestFormsTests;
 
 namespace TimeClock.Tests
 {
