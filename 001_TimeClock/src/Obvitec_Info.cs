@@ -181,19 +181,18 @@ namespace TimeClock
                 return;
             }
             IDbInterface db = Obvitec_Db.CreateDataProvider(Obvitec_Db.dataType);
+            DataRow dr = null;
             if (db.ConnDb(Obvitec_Db.SQLConnStr) == 1)
             {
                 RyQuickSQL quick_sql = new RyQuickSQL("HourlyChime");
                 quick_sql.AddField("TimeStr", DateTime.Now.ToString("HH:00"));
-                DataRow dr = new DataProvider().GetData(db.ReadData("select * from HourlyChime where TimeStr=@TimeStr", quick_sql));
-                db.Free();
-                if (dr != null)
-                {
-                    new API.SoundPlay() { Volume = MusicVolume / 100f }.Play(GetRealPath(dr["Path"].ToString()));
-                }
-                return;
+                dr = new DataProvider().GetData(db.ReadData("select * from HourlyChime where TimeStr=@TimeStr", quick_sql));
             }
             db.Free();
+            if (dr != null)
+            {
+                new API.SoundPlay() { Volume = MusicVolume / 100f }.Play(GetRealPath(dr["Path"].ToString()));
+            }
         }
     }
 }
