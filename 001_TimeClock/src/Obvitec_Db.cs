@@ -347,17 +347,18 @@ namespace TimeClock
                     DateTime start = RyDate.GetWeekInfo(dt_start).startDate.AddDays((h - (h % interval))*7);
 
                     // When now is inside an active week, the next flagged day from today is used.
-                    if (RyDate.InSameWeek(dt_Now, start))
+                    if (dt_start <= dt_Now && RyDate.InSameWeek(dt_Now, start))
                     {
                         DateTime next = GetNextWeek(dt_Now);
 
                         if (RyDate.InSameDay(next,dt_Now))
                         {
                              // Today is flagged but its alert time has already passed or is now,
-                             // so the search restarts from tomorrow.
+                             // so the search restarts from tomorrow, or from the next active week
+                             // when today is the week's last day.
                              if (dt_start.TimeOfDay <= dt_Now.TimeOfDay)
                              {
-                                 next = GetNextWeek(dt_Now.AddDays(1));
+                                 next = RyDate.GetWeek_index(dt_Now) == 7 ? GetNextWeek(start.AddDays(7 * interval)) : GetNextWeek(dt_Now.AddDays(1));
                              }
                         }
 
@@ -523,9 +524,8 @@ namespace TimeClock
                                     dt_re = dt_re.AddDays(day2);
                                 }
 
-                                // A date exactly equal to now passes here and is returned; the
-                                // later check treats equality as past.
-                                if (dt_re < dt_Now)
+                                // A date equal to now counts as past, as in the later check.
+                                if (dt_re <= dt_Now)
                                 {
                                     if (revDay2)
                                     {
@@ -618,8 +618,9 @@ namespace TimeClock
                         h = nowLunarYear - startLunarYear;
                         if (h < 0) h = 0;
 
-                        // This DateTime holds lunar year, month and day, not a real calendar date.
-                        DateTime start_lunar_dt = new DateTime(startLunarYear, startLunarMonth, startLunarDay, dt_start.Hour, dt_start.Minute, 0);
+                        // This DateTime holds the lunar year and month, not a real calendar date;
+                        // its day is 1, as a lunar day may not exist in the Gregorian month.
+                        DateTime start_lunar_dt = new DateTime(startLunarYear, startLunarMonth, 1, dt_start.Hour, dt_start.Minute, 0);
 
                         dt_re = RyDate.GetMonthStart(start_lunar_dt).AddYears(h - (h % interval)).AddHours(start_lunar_dt.Hour).AddMinutes(start_lunar_dt.Minute);
 
@@ -657,7 +658,7 @@ namespace TimeClock
                                     // dt_re.
                                     DateTime dt_tmp = new DateTime(year, month, day3, dt_re.Hour, dt_re.Minute, dt_re.Second);
 
-                                    if (dt_tmp < dt_Now)
+                                    if (dt_tmp <= dt_Now)
                                     {
                                         if (revDay2)
                                         {
@@ -936,15 +937,16 @@ namespace TimeClock
                     int exType = xml.GetAttrValue("ExType" + (i + 1), 1);
                     DateTime exStart = xml.GetAttrValue("ExStart" + (i + 1), DateTime.Now);
                     // One minute is added to the end so the end minute itself counts as inside the
-                    // range.
+                    // range; for times of day an end of 23:59 reaches 24:00, not 00:00.
                     DateTime exEnd = xml.GetAttrValue("ExEnd" + (i + 1), DateTime.Now).AddMinutes(1);
+                    TimeSpan exEndTime = exEnd.AddMinutes(-1).TimeOfDay.Add(TimeSpan.FromMinutes(1));
 
                     //时间型
                     if (exType == 0)
                     {
-                        if (exStart.TimeOfDay <= exEnd.TimeOfDay)
+                        if (exStart.TimeOfDay <= exEndTime)
                         {
-                            if (dt_now.TimeOfDay >= exStart.TimeOfDay && dt_now.TimeOfDay <= exEnd.TimeOfDay)
+                            if (dt_now.TimeOfDay >= exStart.TimeOfDay && dt_now.TimeOfDay <= exEndTime)
                             {
 
                                 can_run = (type == 1);
@@ -954,7 +956,7 @@ namespace TimeClock
                         {
                             // Start later than end means the range crosses midnight. Example:
                             // 22:00 to 06:00 matches 23:30 and 05:00.
-                            if (dt_now.TimeOfDay >= exStart.TimeOfDay || dt_now.TimeOfDay <= exEnd.TimeOfDay)
+                            if (dt_now.TimeOfDay >= exStart.TimeOfDay || dt_now.TimeOfDay <= exEndTime)
                             {
 
                                 can_run = (type == 1);

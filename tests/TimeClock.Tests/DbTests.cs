@@ -129,6 +129,17 @@ namespace TimeClock.Tests
         }
 
         [Fact]
+        public void MSSQLDb_reports_failures_with_one_id()
+        {
+            MSSQLDb db = new MSSQLDb("Data Source=127.0.0.1,1;Connect Timeout=2");
+            System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
+            db.OnError += (sender, text, id) => ids.Add(id);
+            Assert.Equal(-1, db.ConnDb());
+            Assert.Equal(-1, db.ExecuteNonQuery("select 1"));
+            Assert.Equal(new[] { "errorconn", "errorconn" }, ids);
+        }
+
+        [Fact]
         public void MySqlDataProvider_works_against_MariaDB()
         {
             // .ci/run starts MariaDB on 127.0.0.1 and sets TIMECLOCK_MYSQL; SQL Server can't be had here.

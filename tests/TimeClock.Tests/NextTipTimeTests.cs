@@ -52,6 +52,10 @@ namespace TimeClock.Tests
             // Every second week: the week after the start's is skipped.
             Assert.Equal(D(2026, 1, 21, 8), Obvitec_Db.GetNextTipTime(Row(4, 2, D(2026, 1, 5, 8), Xml("week", "0010000")), D(2026, 1, 8, 9)));
             Assert.True(Obvitec_Db.GetNextTipTime(Row(4, 1, D(2026, 1, 5, 8), "<bad"), D(2026, 1, 8)) < D(2026, 1, 1));
+            // A StartTime later in this week (Friday) comes before the flagged days ahead of it.
+            Assert.Equal(D(2026, 1, 9, 9), Obvitec_Db.GetNextTipTime(Row(4, 1, D(2026, 1, 9, 9), Xml("week", "1111111")), D(2026, 1, 7, 8)));
+            // Past the last flagged day of an active week, the next active week is two weeks on.
+            Assert.Equal(D(2026, 1, 25, 9), Obvitec_Db.GetNextTipTime(Row(4, 2, D(2026, 1, 5, 9), Xml("week", "0000001")), D(2026, 1, 11, 10)));
         }
 
         [Fact]
@@ -74,6 +78,8 @@ namespace TimeClock.Tests
             DataRow lunar = Row(6, 1, D(2020, 1, 1, 8), Xml("IsLunar", "1", "Month", "0", "day", "0"));
             Assert.Equal(D(2026, 2, 17, 8), Obvitec_Db.GetNextTipTime(lunar, D(2026, 1, 20)));
             Assert.Equal(D(2027, 2, 6, 8), Obvitec_Db.GetNextTipTime(lunar, D(2026, 3, 1)));
+            // A StartTime on lunar 二月廿九 of 2026, a day February 2026 lacks.
+            Assert.Equal(D(2027, 2, 6, 8), Obvitec_Db.GetNextTipTime(Row(6, 1, D(2026, 4, 16, 8), Xml("IsLunar", "1", "Month", "0", "day", "0")), D(2026, 5, 1)));
         }
 
         [Fact]
@@ -96,6 +102,7 @@ namespace TimeClock.Tests
             Assert.False(Obvitec_Db.CanTip(D(2026, 1, 1, 6, 0), 0, night));
             Assert.True(Obvitec_Db.CanTip(D(2026, 1, 1, 12), 0, night));
             Assert.True(Obvitec_Db.CanTip(D(2026, 1, 1, 23, 30), 1, night));
+            Assert.False(Obvitec_Db.CanTip(D(2026, 1, 1, 12), 0, Except(0, 0, "2000-01-01 00:00", "2000-01-01 23:59")));
             string workdaysOnly = Xml("ExceptionType", "1", "ExceptionCount", "1", "ExType1", "2", "ExStartWeek1", "1", "ExEndWeek1", "5");
             Assert.True(Obvitec_Db.CanTip(D(2026, 1, 9), 0, workdaysOnly));
             Assert.False(Obvitec_Db.CanTip(D(2026, 1, 10), 0, workdaysOnly));
@@ -111,6 +118,10 @@ namespace TimeClock.Tests
             string weekend = Xml("ExceptionType", "0", "ExceptionCount", "1", "ExType1", "2", "ExStartWeek1", "6", "ExEndWeek1", "7");
             Assert.Equal(D(2026, 1, 12, 8), Obvitec_Db.GetNextTipTime2(Row(2, 1, D(2026, 1, 1, 8), "", weekend), D(2026, 1, 9, 9)));
             Assert.Equal(D(2026, 1, 10, 8), Obvitec_Db.GetNextTipTime2(Row(2, 1, D(2026, 1, 1, 8)), D(2026, 1, 9, 9)));
+            // Yearly on May 1st with 2027's excepted: the next is 2028's, solar and lunar (正月初一 2028 is 01-26).
+            string year2027 = Except(0, 3, "2027-01-01 00:00", "2027-12-31 23:59");
+            Assert.Equal(D(2028, 5, 1, 8), Obvitec_Db.GetNextTipTime2(Row(6, 1, D(2020, 1, 1, 8), Xml("Month", "4", "day", "0"), year2027), D(2026, 6, 1)));
+            Assert.Equal(D(2028, 1, 26, 8), Obvitec_Db.GetNextTipTime2(Row(6, 1, D(2020, 1, 1, 8), Xml("IsLunar", "1", "Month", "0", "day", "0"), year2027), D(2026, 3, 1)));
         }
 
         [Fact]

@@ -124,7 +124,7 @@ namespace quadaDex
                 RegistryKey rk = RegistryKey.OpenBaseKey(_RegRoot, _UseSystemBit);
                 // If the subkey is null, the Close call below throws. The catch then returns
                 // false, so a missing parent reads as failure.
-                RegistryKey sk = rk.OpenSubKey(Path, false);
+                RegistryKey sk = rk.OpenSubKey(Path, true);
                 if (sk != null)
                 {
                     // With throwOnMissingSubKey false, a missing KeyName still counts as success,
@@ -156,9 +156,7 @@ namespace quadaDex
             try
             {
                 RegistryKey rk = RegistryKey.OpenBaseKey(_RegRoot, _UseSystemBit);
-                // Opened without write access, so DeleteValue below may throw on most keys. The
-                // catch turns that into false.
-                RegistryKey sk = rk.OpenSubKey(Path, false);
+                RegistryKey sk = rk.OpenSubKey(Path, true);
                 if (sk != null)
                 {
                     // The null check separates "no such value" (false) from a real delete, but a
@@ -766,11 +764,11 @@ namespace quadaDex
             RegistryKey LRoot = Registry.ClassesRoot;
             try
             {
-                RegistryKey Shell = LRoot.OpenSubKey(ExtName + @"\shell");
+                RegistryKey Shell = LRoot.OpenSubKey(ExtName + @"\shell", true);
                 if (Shell != null)
                 {
-                    // DeleteSubKeyTree on a key opened read-only, or on a missing sName, throws.
-                    // The empty catch then hides that nothing was removed.
+                    // DeleteSubKeyTree on a missing sName throws. The empty catch then hides that
+                    // nothing was removed.
                     Shell.DeleteSubKeyTree(sName);
                     Shell.Close();
                 }

@@ -167,7 +167,7 @@ namespace talveVik
             catch (Exception e)
             {
                 if (OnError != null)
-                    OnError(this, e.Message, "errrorconn");
+                    OnError(this, e.Message, "errorconn");
                 return -1;
             }
         }
