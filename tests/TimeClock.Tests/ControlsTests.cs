@@ -3,7 +3,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using galreNo;
+using PassWordManager;
 using Xunit;
+
+using static TimeClock.Tests.RestFormsTests;
 
 namespace TimeClock.Tests
 {
@@ -21,7 +24,7 @@ namespace TimeClock.Tests
         [Fact]
         public void Closing_a_tab_asks_TabPageRemoving_which_can_keep_it()
         {
-            Form frm = new Form();
+            Form frm = new Form { Width = 500 };
             Tabs tabs = new Tabs { Dock = DockStyle.Fill };
             frm.Controls.Add(tabs);
             ChromeTabPage keep = tabs.TabPages.Add("提醒");
@@ -30,10 +33,48 @@ namespace TimeClock.Tests
             fixedPage.CloseButtomVisible = false;
             tabs.TabPages.TabPageRemoving += (s, e) => e.Cancel = e.Page == keep;
             frm.Show();
+            tabs.SelectedTab = gone;
             tabs.ClickClose(2);
             tabs.ClickClose(1);
+            Assert.True(fixedPage.Visible);
             tabs.ClickClose(0);
             Assert.Equal(new[] { keep, fixedPage }, tabs.TabPages.ToArray());
+            frm.Close();
+        }
+
+        [Fact]
+        public void PassWordText_Leave_after_an_Enter_commits_and_Escape_discards()
+        {
+            Form frm = new Form();
+            PassWordText pwd = new PassWordText();
+            TextBox other = new TextBox { Top = 40 };
+            frm.Controls.AddRange(new Control[] { pwd, other });
+            frm.Show();
+            TextBox box = Find<TextBox>(pwd, "textBox1");
+            void Call(string handler, System.EventArgs e)
+            {
+                typeof(PassWordText).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pwd, new object[] { box, e });
+            }
+            void Edit(string text)
+            {
+                Call("label1_Click", System.EventArgs.Empty);
+                Pump(() => box.Focused, 1000);
+                box.Text = text;
+            }
+            void ClickElsewhere()
+            {
+                other.Select();
+                Pump(() => other.Focused, 1000);
+            }
+            Edit("aaa");
+            Call("textBox1_KeyDown", new KeyEventArgs(Keys.Enter));
+            Edit("bbb");
+            ClickElsewhere();
+            Assert.Equal(("bbb", false), (pwd.PassWord, box.Visible));
+            Edit("ccc");
+            Call("textBox1_KeyDown", new KeyEventArgs(Keys.Escape));
+            ClickElsewhere();
+            Assert.Equal(("bbb", false), (pwd.PassWord, box.Visible));
             frm.Close();
         }
 

@@ -96,6 +96,7 @@ namespace TimeClock.Tests
             quick.AddField("Num", 2);
             quick.AddField("Big", 5L);
             quick.AddField("Added", new DateTime(2020, 1, 2, 3, 4, 5));
+            quick.AddField("Price", 1234.56789);
             IDbInterface from = new SQLiteDataProvider();
             Assert.Equal(1, from.ConnDb(dir + "\\a.dat|"));
             Assert.Equal(1, from.CreateDb(quick));
@@ -105,6 +106,7 @@ namespace TimeClock.Tests
             DataSet ds = from.ReadData("select * from Items");
             Assert.Equal(2, provider.GetValue(from.ReadData("select count(*) from Items")));
             Assert.Equal(1, provider.GetData(ds)["id"].ToInt());
+            Assert.Equal(1234.56789, provider.GetData(ds)["Price"]);
 
             var list = provider.GetInsert(ds);
             Assert.Equal(2, list.Count);
@@ -121,6 +123,7 @@ namespace TimeClock.Tests
             Assert.Equal(2, to.GetCount("Items", ""));
             DataRow row = provider.GetData(to.ReadData("Items", 2));
             Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), row["Added"].ToDateTime());
+            Assert.Equal(1234.56789, row["Price"]);
             Assert.Equal(1, to.DelById("Items", 2));
             Assert.Equal(-1, to.ExecuteNonQuery("select * from NoTable"));
             Assert.NotEqual("", to.GetLastError());

@@ -15,6 +15,8 @@ namespace TimeClock.Tests
             Assert.True(RyRegedit.SetValue(RegistryHive.CurrentUser, RegistryView.Default, Path, "v", "1"));
             Assert.True(RyRegedit.DelValue(RegistryHive.CurrentUser, RegistryView.Default, Path, "v"));
             Assert.Equal("gone", RyRegedit.GetValue(RegistryHive.CurrentUser, RegistryView.Default, Path, "v", "gone"));
+            Assert.True(RyRegedit.SetValue(RegistryHive.CurrentUser, RegistryView.Default, Path, "d", 4000000000u));
+            Assert.Equal(4000000000u, unchecked((uint)(int)Registry.GetValue(@"HKEY_CURRENT_USER\" + Path, "d", 0)));
             Assert.True(RyRegedit.DelKey(RegistryHive.CurrentUser, RegistryView.Default, Path, "child"));
             Assert.False(RyRegedit.ExistKey(RegistryHive.CurrentUser, RegistryView.Default, Path + @"\child"));
 

@@ -21,8 +21,8 @@ namespace PassWordManager
 
         /// <summary>
         /// Set to 1 when Enter or Escape has already closed the editor. The next Leave of the
-        /// control then skips LeaveEditText once and resets the flag to 0. Without it, leaving
-        /// after Escape would still commit the discarded text.
+        /// control then skips LeaveEditText once and resets the flag to 0, as does the next
+        /// EnterEditText. Without it, leaving after Escape would still commit the discarded text.
         /// </summary>
         private int isProUse = 0;
 
@@ -106,6 +106,7 @@ namespace PassWordManager
         private void EnterEditText()
         {
             // Each edit starts empty; the stored password is never put back into the box.
+            isProUse = 0;
             this.textBox1.Clear();
             this.textBox1.Visible = true;
 

@@ -66,6 +66,7 @@ namespace galreNo
                 if (page != null && page.CloseButtomVisible && GetCloseRect(i).Contains(e.Location))
                 {
                     TabPages.Remove(page);
+                    SelectedTab?.Show();
                     return;
                 }
             }

@@ -287,8 +287,8 @@ namespace quadaDex
                 if (sk != null)
                 {
                     // The explicit DWord kind keeps the value a 32-bit REG_DWORD. Values above
-                    // int.MaxValue, such as 4000000000, are still accepted as uint.
-                    sk.SetValue(ValueName, Value, RegistryValueKind.DWord);
+                    // int.MaxValue, such as 4000000000, are stored by their 32 bits.
+                    sk.SetValue(ValueName, unchecked((int)Value), RegistryValueKind.DWord);
                     result = true;
                 }
                 else

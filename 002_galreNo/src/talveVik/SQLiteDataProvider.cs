@@ -63,7 +63,7 @@ namespace talveVik
                     return "datetime";
                 case double _:
                 case float _:
-                    return "real";
+                    return "double";
                 case decimal _:
                     return "decimal";
                 case byte[] _:
