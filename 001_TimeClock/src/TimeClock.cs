@@ -540,8 +540,9 @@ namespace TimeClock
                                     {
                                         // Idle longer than IdleOverMinute counts as a rest taken,
                                         // so the countdown restarts at a full RestInteval minutes
-                                        // in seconds. For example, 45 gives 2700.
-                                        if (dt_start_idle.AddMinutes(Obvitec_Info.IdleOverMinute) < dt_now)
+                                        // in seconds. For example, 45 gives 2700. The idle counts
+                                        // from the last input, as its record does.
+                                        if (dt_start_idle.AddSeconds(-Obvitec_Info.IdleMinute * 60).AddMinutes(Obvitec_Info.IdleOverMinute) < dt_now)
                                         {
                                             Obvitec_Info.Timer_index = Obvitec_Info.RestInteval * 60;
                                         }

@@ -113,6 +113,27 @@ namespace TimeClock.Tests
         }
 
         [Fact]
+        public void Open_manager_refreshes_when_the_engine_changes_tips()
+        {
+            RyTimeClock clock = new RyTimeClock(new Form());
+            clock.ShowMsgManage();
+            FrmTimeView frm = Application.OpenForms.OfType<FrmTimeView>().Single();
+            ListView lv = Find<ListView>(frm, "LvTip");
+            string title = "fired " + Guid.NewGuid();
+            Obvitec_Db.AddTip(title, "", DateTime.Now.AddMinutes(-5));
+
+            clock.UpdateTipTime();
+            Pump(() => Item(lv, title) != null, 5000);
+            Assert.Equal("已执行完毕", Item(lv, title)?.SubItems[2].Text);
+            frm.Close();
+            Assert.Equal(IntPtr.Zero, Obvitec_Info.TipViewHandle);
+            foreach (FrmTip tip in Application.OpenForms.OfType<FrmTip>().ToList())
+            {
+                tip.Close();
+            }
+        }
+
+        [Fact]
         public void Calendar_shows_lunar_days_and_holidays_added_in_the_list()
         {
             Obvitec_Db.CreateTable();

@@ -134,8 +134,13 @@ namespace TimeClock.Tests
             }
             DateTime now = DateTime.Now, minute = now.Date.AddHours(now.Hour).AddMinutes(now.Minute);
             string script = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sh"), mark = script + ".ran";
-            File.WriteAllText(script, "#!/bin/sh\necho \"$1\" > " + mark + "\n");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$1\" >> " + mark + "\n");
             Process("chmod", "+x " + script);
+            // Documents and URLs go to the desktop's opener: here the script, as xdg-open.
+            string bin = Directory.CreateDirectory(script + ".bin").FullName, path = Environment.GetEnvironmentVariable("PATH");
+            File.Copy(script, Path.Combine(bin, "xdg-open"));
+            File.WriteAllText(mark + ".txt", "");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
             string ryLineLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RyLine.log");
             File.Delete(ryLineLog);
             Exec("update Dingshi set Enabled=0");
@@ -146,6 +151,8 @@ namespace TimeClock.Tests
             string early = AddTip(now.AddMinutes(10), "EarlierMinute", 10, "EarlierTipTime", minute);
             string open = AddTip(now, "SetXML", Action("OpenFile", script, "arg1"));
             string shutdown = AddTip(now, "SetXML", Action("Shutdown", "", ""));
+            AddTip(now, "SetXML", Action("OpenUrl", "http://127.0.0.2:1/x", ""));
+            AddTip(now, "SetXML", Action("OpenFile", mark + ".txt", ""));
             string afterStart = AddTip(now.AddDays(1), "modtype", 7, "Interval", 5);
             Obvitec_Info.soft_startTime = minute.AddMinutes(-6);
             clock.UpdateTipTime_start(false);
@@ -161,8 +168,9 @@ namespace TimeClock.Tests
             Assert.Equal("【08:00】推迟的提醒", tips.Single(f => f.TxtTitle.Text == "postponed").Text);
             Assert.Null(Row("postponed"));
             Assert.Contains(tips, f => f.TxtTitle.Text == afterStart);
-            Pump(() => File.Exists(mark) && File.Exists(ryLineLog), 10000);
-            Assert.Equal("arg1", File.ReadAllText(mark).Trim());
+            Pump(() => File.Exists(ryLineLog) && File.Exists(mark) && File.ReadAllLines(mark).Length == 3, 10000);
+            Environment.SetEnvironmentVariable("PATH", path);
+            Assert.Equal(new[] { mark + ".txt", "arg1", "http://127.0.0.2:1/x" }, File.ReadAllLines(mark).OrderBy(l => l, StringComparer.Ordinal));
             Assert.Contains("Shutdown", File.ReadAllText(ryLineLog));
             RyQuickSQL work = new RyQuickSQL("WorkInfo");
             work.AddParameter("@EndTime", minute);
@@ -184,6 +192,8 @@ namespace TimeClock.Tests
             CloseAll();
             File.Delete(script);
             File.Delete(mark);
+            File.Delete(mark + ".txt");
+            Directory.Delete(bin, true);
         }
 
         static void Process(string file, string args)
@@ -237,6 +247,33 @@ namespace TimeClock.Tests
             Assert.False(Obvitec_Info.IsStopCalcRestNowing);
             Assert.Equal(1, records.Last().Mode);
             Assert.Equal(118, Obvitec_Info.Timer_index);
+
+            // The idle counts from the last input, IdleMinute before it was seen: past
+            // IdleOverMinute it counts as a rest, and the countdown starts over.
+            Obvitec_Info.IdleMinute = 0;
+            Tick(clock);
+            Process("xdotool", "mousemove_relative 1 1");
+            Obvitec_Info.IdleMinute = 1;
+            Obvitec_Info.IdleOverMinute = 1;
+            Tick(clock);
+            Assert.Equal(119, Obvitec_Info.Timer_index);
+            Obvitec_Info.StopRestByIdle = false;
+
+            // Full-screen pause: a focused window that covers the screen stops the countdown.
+            Obvitec_Info.StopRestByFullScreen = true;
+            Form cover = new Form() { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = Screen.PrimaryScreen.Bounds };
+            cover.Show();
+            Pump(() => false, 300);
+            Process("xdotool", "windowfocus --sync " + cover.Handle);
+            Tick(clock);
+            Assert.Equal("全屏", Obvitec_Info.IsStopCalcRestReason);
+            Assert.Equal(119, Obvitec_Info.Timer_index);
+            cover.Close();
+            Pump(() => false, 300);
+            Tick(clock);
+            Assert.False(Obvitec_Info.IsStopCalcRestNowing);
+            Assert.Equal(118, Obvitec_Info.Timer_index);
+            Obvitec_Info.StopRestByFullScreen = false;
             Obvitec_Info.RestTip_On = false;
             CloseAll();
         }

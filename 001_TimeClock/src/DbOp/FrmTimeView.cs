@@ -333,6 +333,27 @@ namespace TimeClock.DbOp
             db.Free();
             LoadHolidays();
         }
+        /// <summary>
+        /// 打开期间登记为提示视图,提醒改动时引擎发来17189(100,1001)刷新列表
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            Obvitec_Info.TipViewHandle = Handle;
+            base.OnLoad(e);
+        }
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            Obvitec_Info.TipViewHandle = IntPtr.Zero;
+            base.OnFormClosed(e);
+        }
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 17189 && m.WParam.ToInt32() == 100 && m.LParam.ToInt32() == 1001)
+            {
+                LoadTipList(LvTip);
+            }
+            base.WndProc(ref m);
+        }
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

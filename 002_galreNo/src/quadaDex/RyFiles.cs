@@ -17,7 +17,7 @@ namespace quadaDex
             return path.Replace("<app>", app);
         }
         /// <summary>
-        /// 运行文件,成功返回true
+        /// 运行文件,成功返回true。Windows以外只能直接启动可执行文件,文档和网址交给桌面的xdg-open打开
         /// </summary>
         public static bool RunFile(string file, string pram)
         {
@@ -25,6 +25,18 @@ namespace quadaDex
             {
                 Process.Start(new ProcessStartInfo(GetRealPath(file), pram) { UseShellExecute = true });
                 return true;
+            }
+            catch when (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                try
+                {
+                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + GetRealPath(file) + "\"") { UseShellExecute = false });
+                    return true;
+                }
+                catch
+                {
+                    return false;
+                }
             }
             catch
             {
