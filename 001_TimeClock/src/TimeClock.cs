@@ -43,10 +43,10 @@ namespace TimeClock
                         // overdue and given new times, and rows of modtype 7 are recalculated.
                         // Tips missed while disabled are therefore reported once here, not by the
                         // per-minute check.
-                        this.UpdateTipTime();
-                        this.UpdateTipTime_start(false);
                         if (value == true)
                         {
+                            this.UpdateTipTime();
+                            this.UpdateTipTime_start(false);
                             Obvitec_Info.InitRest();
                         }
                         // A saved rest countdown is restored only on the first enable, and only if
@@ -262,7 +262,9 @@ namespace TimeClock
                     {
                         DataRow dr = ds.Tables[0].Rows[i];
 
-                        if (!slient)
+                        // Only rows already past are shown as expired; a row at the never-expire
+                        // date is recalculated silently.
+                        if (!slient && dr["NextTipTime"].ToDateTime() < dt)
                         {
                             if (Obvitec_Db.CanTip(dt, 0, dr["ExceptXML"].ToString()))
                             {

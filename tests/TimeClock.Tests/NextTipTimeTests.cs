@@ -17,7 +17,7 @@ namespace TimeClock.Tests
             return t.Rows.Add(modtype, interval, start, start, setXml, exceptXml, 0);
         }
 
-        static string Xml(params string[] pairs)
+        internal static string Xml(params string[] pairs)
         {
             Storage s = new Storage();
             s.SelectNodeBySet();

@@ -113,6 +113,9 @@ namespace TimeClock.Tests
             RyTimeClock clock = NewClock();
             string once = AddTip(DateTime.Now.AddHours(-2));
             string daily = AddTip(DateTime.Now.AddDays(-3), "modtype", 2, "StartTime", DateTime.Now.AddDays(-3));
+            // February 30th never comes: the row holds the never-expire date and is no overdue tip.
+            DateTime never = new DateTime(2100, 1, 1);
+            string feb30 = AddTip(never, "modtype", 6, "SetXML", NextTipTimeTests.Xml("Month", "1", "day", "29"));
 
             clock.UpdateTipTime();
 
@@ -121,6 +124,8 @@ namespace TimeClock.Tests
             Assert.Equal("text of " + once, tip.labelTx1.Text);
             Assert.Equal(1, Row(once)["TipClose"].ToInt());
             Assert.True(Row(daily)["NextTipTime"].ToDateTime() > DateTime.Now);
+            Assert.DoesNotContain(Open<FrmTip>(), f => f.TxtTitle.Text == feb30);
+            Assert.Equal(never, Row(feb30)["NextTipTime"].ToDateTime());
             CloseAll();
         }
 
