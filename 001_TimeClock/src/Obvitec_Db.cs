@@ -558,7 +558,6 @@ namespace TimeClock
                                 {
                                     dt_re = RyDate.GetMonthStart(dt_re).AddYears(interval).AddHours(dt_start.Hour).
                                          AddMinutes(dt_start.Minute);
-                                    dt_re = dt_re.AddMonths(1).AddDays(-day2 - 1);
                                 }
                                 else
                                 {
@@ -664,7 +663,6 @@ namespace TimeClock
                                         {
                                             dt_re = RyDate.GetMonthStart(dt_re).AddYears(interval).AddHours(dt_start.Hour).
                                                  AddMinutes(dt_start.Minute);
-                                            dt_re = dt_re.AddMonths(1).AddDays(-day2 - 1);
                                         }
                                         else
                                         {
@@ -697,7 +695,6 @@ namespace TimeClock
                                 {
                                     dt_re = RyDate.GetMonthStart(dt_re).AddYears(interval).AddHours(dt_start.Hour).
                                          AddMinutes(dt_start.Minute);
-                                    dt_re = dt_re.AddMonths(1).AddDays(-day2 - 1);
                                 }
                                 else
                                 {
@@ -1146,6 +1143,7 @@ namespace TimeClock
             {
                 AddTodo_Log(db, todo_id, log_type, log_text);
             }
+            db.Free();
         }
 
         /// <summary>
@@ -1340,6 +1338,7 @@ namespace TimeClock
                 db.ExecuteNonQuery(quick_sql.GetInsertSQL(), quick_sql);
 
             }
+            db.Free();
         }
 
         /// <summary>

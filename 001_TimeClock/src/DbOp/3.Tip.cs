@@ -425,6 +425,7 @@ namespace TimeClock.DbOp
                     Close();
                 }
             }
+            db.Free();
         }
         private void FrmTip_Load(object sender, EventArgs e)
         {
