@@ -93,6 +93,27 @@ namespace TimeClock.Tests
         }
 
         [Fact]
+        public void TextBoxEx2_keeps_the_focused_box_when_all_text_is_deleted()
+        {
+            Form frm = new Form();
+            TextBoxEx2 box = new TextBoxEx2();
+            TextBox other = new TextBox { Top = 40 };
+            frm.Controls.AddRange(new Control[] { box, other });
+            frm.Show();
+            TextBox inner = (TextBox)box.Controls[0];
+            box.Focus();
+            Pump(() => inner.Focused, 1000);
+            inner.Text = "a";
+            inner.Text = "";
+            Pump(() => false, 200);
+            Assert.Equal((true, true), (inner.Visible, inner.Focused));
+            other.Select();
+            Pump(() => other.Focused, 1000);
+            Assert.False(inner.Visible);
+            frm.Close();
+        }
+
+        [Fact]
         public void RyComboBox_records_text_changes_for_undo()
         {
             RyComboBox combo = new RyComboBox { DropDownStyle = ComboBoxStyle.DropDown };

@@ -312,7 +312,10 @@ namespace galreNo
             {
                 e.Graphics.Clear(SystemColors.Control);
             }
-            e.Graphics.DrawRectangle(new Pen(SkinHelp.DefalutBorderColor), new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+            using (Pen pen = new Pen(SkinHelp.DefalutBorderColor))
+            {
+                e.Graphics.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+            }
             if (this.txtInfo.Text.Length == 0 && this.txtInfo.Visible == false)
             {
                 Brush brush = SystemBrushes.GrayText;
@@ -332,6 +335,7 @@ namespace galreNo
                     // The leading space offsets the hint from the border.
                     g.DrawString(" " + this.EmptyText, font, brush, rect, format);
                 }
+                format.Dispose();
             }
         }
 
@@ -617,8 +621,9 @@ namespace galreNo
             {
                 _text = value;
                 txtInfo.Text = value;
-                // The inner box is shown only when there is text; otherwise the hint is painted.
-                this.txtInfo.Visible = this.txtInfo.Text.Length > 0;
+                // The inner box is shown when there is text or it has the focus; otherwise the hint
+                // is painted.
+                this.txtInfo.Visible = this.txtInfo.Text.Length > 0 || this.txtInfo.Focused;
             }
         }
 
@@ -668,7 +673,11 @@ namespace galreNo
             }
             this.OnTextChanged(e);
 
-            this.EmptyShow();
+            // While the user types, the box keeps its place even when emptied; Leave hides it.
+            if (this.txtInfo.Focused == false)
+            {
+                this.EmptyShow();
+            }
 
             // The timer only starts after the handle exists, so text set during construction does
             // not raise the idle event.
