@@ -114,14 +114,17 @@ namespace galreNo
                 var brush = new System.Drawing.Drawing2D.LinearGradientBrush(e.Bounds, Color.FromArgb(255, 251, 237), Color.FromArgb(255, 236, 181), System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 Rectangle rect = new Rectangle(2, e.Bounds.Y, e.Bounds.Width - 5, e.Bounds.Height - 1);
                 e.Graphics.FillRectangle(brush, rect);
+                brush.Dispose();
 
                 var pen = new Pen(Color.FromArgb(229, 195, 101));
                 e.Graphics.DrawRectangle(pen, rect);
+                pen.Dispose();
             }
             else
             {
                 var brush = new SolidBrush(Color.FromArgb(255, 255, 255));
                 e.Graphics.FillRectangle(brush, e.Bounds);
+                brush.Dispose();
             }
 
             // Default text area for items with no icon, starting 2 pixels in from the left.
@@ -176,6 +179,8 @@ namespace galreNo
             // Entries are drawn one point smaller than the control font.
             Font font = new Font(this.Font.FontFamily, this.Font.Size - 1);
             e.Graphics.DrawString(text, font, Brushes.Black, r, sf);
+            font.Dispose();
+            sf.Dispose();
         }
 
         public void AddItem(string text, string tag, Image ico)
@@ -207,8 +212,11 @@ namespace galreNo
                 {
                     return;
                 }
-                ControlPaint.DrawBorder(Graphics.FromHdc(hdc),
-                    new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
+                using (Graphics g = Graphics.FromHdc(hdc))
+                {
+                    ControlPaint.DrawBorder(g,
+                        new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
+                }
                 // Every DC obtained from GetWindowDC must be released here, otherwise each paint
                 // message leaks one.
                 ReleaseDC(m.HWnd, hdc); //释放资源

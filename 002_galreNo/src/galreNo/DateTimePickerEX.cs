@@ -28,7 +28,8 @@ namespace galreNo
 				IntPtr hdc = Win32.GetWindowDC(m.HWnd);
 				if (hdc.ToInt32() == 0)
 					return;
-				ControlPaint.DrawBorder(Graphics.FromHdc(hdc), new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
+				using (Graphics g = Graphics.FromHdc(hdc))
+					ControlPaint.DrawBorder(g, new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
 				Win32.ReleaseDC(m.HWnd, hdc);
 			}
 		}

@@ -64,9 +64,9 @@ namespace galreNo
         /// <param name="y"></param>
         public void SetInterval(int x, int y)
         {
-            // Packs x into the high 16 bits and y into the low 16 bits, so SetInterval(5, 5) sends
+            // Packs x into the low 16 bits and y into the high 16 bits, so SetInterval(5, 5) sends
             // 327685. Reading Handle creates the window if it does not exist yet.
-            SendMessage(Handle, LVM_SETICONSPACING, 0, x * 65536 + y);
+            SendMessage(Handle, LVM_SETICONSPACING, 0, y * 65536 + x);
             Refresh();
         }
         
@@ -258,9 +258,9 @@ namespace galreNo
             for (int i = 0; i < Items.Count; i++)
             {
                 Rectangle r = Items[i].Bounds;
-                // Bounds are client coordinates, so items scrolled off the top have negative Y. An
-                // item touching coordinate 0 does not count. Returns -1 when nothing qualifies.
-                if (r.X > 0 && r.Y > 0)
+                // Bounds are client coordinates, so items scrolled off the top or left end at or
+                // before 0. A partly visible item counts. Returns -1 when nothing qualifies.
+                if (r.Right > 0 && r.Bottom > 0)
                 {
                     return i;
                 }

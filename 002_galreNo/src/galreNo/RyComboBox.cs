@@ -156,14 +156,17 @@ namespace galreNo
 					Rectangle rs = new Rectangle(3, e.Bounds.Y, e.Bounds.Width - 5, e.Bounds.Height - 2);
 
 					e.Graphics.FillRectangle(gb, rs);
+					gb.Dispose();
 
 					//框
 					Pen p = new Pen(Color.FromArgb(229, 195, 101));
 					e.Graphics.DrawRectangle(p, rs);
+					p.Dispose();
 
 				} else {
 					SolidBrush b = new SolidBrush(Color.FromArgb(255, 255, 255));
 					e.Graphics.FillRectangle(b, e.Bounds);
+					b.Dispose();
 				}
 				//返回文字区域
 				r = new Rectangle(2, e.Bounds.Y + 1, e.Bounds.Width, e.Bounds.Height - 2);
@@ -209,6 +212,7 @@ namespace galreNo
 				TextFormatFlags f = TextFormatFlags.VerticalCenter;
 
 				TextRenderer.DrawText(e.Graphics, s, this.Font, r, Color.Black, Color.Transparent, f);
+				sf.Dispose();
 
 			});
 		}
@@ -223,7 +227,8 @@ namespace galreNo
 				IntPtr hdc = GetWindowDC(m.HWnd);
 				if (hdc.ToInt32() == 0)
 					return;
-				ControlPaint.DrawBorder(Graphics.FromHdc(hdc), new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
+				using (Graphics g = Graphics.FromHdc(hdc))
+					ControlPaint.DrawBorder(g, new Rectangle(0, 0, this.Width, this.Height), SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
 				ReleaseDC(m.HWnd, hdc);
 			}
 		}
