@@ -191,8 +191,8 @@ namespace MyPage
                 return;
             }
 
-            // Any exception is swallowed here, including one from an OnPageChange handler on the
-            // non-threaded path.
+            // Any exception, including one from an OnPageChange handler on the non-threaded path,
+            // is raised again on the UI thread once this handler has returned.
             try
             {
                 m_CurrPageIndex = Convert.ToInt32(NumPage.Value);
@@ -226,8 +226,8 @@ namespace MyPage
                 }
                 this.ChangeState();
             }
-            catch
-            { }
+            catch (Exception ex)
+            { this.BeginInvoke(new Action(System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw)); }
         }
 
 
@@ -238,39 +238,51 @@ namespace MyPage
         {
             if (this.Multithreading == true)
             {
+                // A request that arrives while another is still running is dropped, not queued.
+                // The flag is checked and set here, on the caller's thread, before a thread starts.
+                if (this.OnPaging == true)
+                    return;
+                this.OnPaging = true;
                 // With Multithreading on, the page change runs on a new thread. OnPageChange
                 // handlers then run off the UI thread and must marshal their own UI access. Only
                 // the control updates here go through Invoke.
                 System.Threading.Thread th = new System.Threading.Thread(new System.Threading.ThreadStart(() =>
                 {
-                    // A request that arrives while another is still running is dropped, not
-                    // queued.
-                    if (this.OnPaging == true)
-                        return;
-                    this.OnPaging = true;
-                    this.Invoke(new Action(() =>
-                    {this.Enabled = false; }));
-                    // The count query runs only when landing on page 1, and only with db set and
-                    // CountSQL non-empty. Other pages reuse the last RecordCount.
-                    if (this.GetCurrPageIndex() == 1 && this.db != null && this.CountSQL.Length > 0)
+                    try
                     {
-                        int recordCount = DbExtension.GetFirstRowCellValue(db.ReadData(this.CountSQL, this.T_Parameters));
-                        // RecordCount is set on the UI thread because its setter recalculates the
-                        // page count and updates the labels.
+                        this.Invoke(new Action(() =>
+                        {this.Enabled = false; }));
+                        // The count query runs only when landing on page 1, and only with db set
+                        // and CountSQL non-empty. Other pages reuse the last RecordCount.
+                        if (this.GetCurrPageIndex() == 1 && this.db != null && this.CountSQL.Length > 0)
+                        {
+                            int recordCount = DbExtension.GetFirstRowCellValue(db.ReadData(this.CountSQL, this.T_Parameters));
+                            // RecordCount is set on the UI thread because its setter recalculates
+                            // the page count and updates the labels.
+                            this.Invoke(new Action(() =>
+                            {
+                                this.RecordCount = recordCount;
+                            }));
+                        }
+                        if (this.OnPageChange != null) { this.OnPageChange(this, new EventArgs()); }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed count query or handler is raised again on the UI thread, as on
+                        // the single-threaded path.
+                        this.BeginInvoke(new Action(System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw));
+                    }
+                    finally
+                    {
                         this.Invoke(new Action(() =>
                         {
-                            this.RecordCount = recordCount;
+                            this.ChangeState();
+                            this.Enabled = true;
                         }));
+                        // Cleared only after the control is re-enabled and the link states are
+                        // refreshed.
+                        this.OnPaging = false;
                     }
-                    if (this.OnPageChange != null) { this.OnPageChange(this, new EventArgs()); }
-                    this.Invoke(new Action(() =>
-                    {
-                        this.ChangeState();
-                        this.Enabled = true;
-                    }));
-                   // Cleared only after the control is re-enabled and the link states are
-                   // refreshed.
-                   this. OnPaging = false;
                 }));
                 th.Start();
             }
@@ -766,7 +778,7 @@ namespace MyPage
             string orderBySql2 = "";
             if (OrderBySQL.Length > 0)
             {
-                orderBySql2 = " (" + OrderBySQL + ")";
+                orderBySql2 = " order by " + OrderBySQL;
             }
             // {pagesize} and {recordnum} are filled in by GetSQLText, e.g. page 3 at size 50 gives
             // "limit 50 offset 100".
@@ -815,7 +827,7 @@ namespace MyPage
             string orderBySql2 = "(order by id)";
             if (OrderBySQL.Length > 0)
             {
-                orderBySql2 = "(" + OrderBySQL + ")";
+                orderBySql2 = "(order by " + OrderBySQL + ")";
             }
             // Row numbers start at 1, so the 1-based placeholders are used. BETWEEN is inclusive,
             // so 101 to 150 is exactly 50 rows.
@@ -843,7 +855,7 @@ namespace MyPage
             string orderBySql2 = "(order by id)";
             if (OrderBySQL != "")
             {
-                orderBySql2 = "(" + OrderBySQL + ")";
+                orderBySql2 = "(order by " + OrderBySQL + ")";
             }
             // Counts the same numbered subquery used for paging; the order text does not change
             // the count.
@@ -871,7 +883,7 @@ namespace MyPage
             string orderBySql2 = "";
             if (OrderBySQL.Length > 0)
             {
-                orderBySql2 = " (" + OrderBySQL + ")";
+                orderBySql2 = " order by " + OrderBySQL;
             }
             this.m_SQLText = "select * from " + tableName + whereSql2 + orderBySql2
                 + " limit {pagesize} offset {recordnum}";
