@@ -66,6 +66,7 @@ namespace ScintillaNETV2.Highlight
             Editor.AutoCAutoHide = true;
             Editor.TextChanged += Scintilla_TextChanged;
             Editor.ContextMenuStrip = contextMenuStripHighlightText21;
+            contextMenuStripHighlightText21.Opening += ContextMenuStripRichText1_Opening;
 
             // EVENTS
             Editor.CharAdded += HighlightEditor_CharAdded;
@@ -341,10 +342,9 @@ namespace ScintillaNETV2.Highlight
                     else
                     {//向后查找非空行
                         // The previous line is blank, so this walks further up to the nearest
-                        // non-blank line and applies the same rule to it. The loop stops at i > 0,
-                        // so line 0 is never used as the reference. If no non-blank line is found,
-                        // no indentation is inserted.
-                        for(int i = cur_line-2;i>0;i--)
+                        // non-blank line and applies the same rule to it, down to line 0. If no
+                        // non-blank line is found, no indentation is inserted.
+                        for(int i = cur_line-2;i>=0;i--)
                         {
                             last_line = Editor.Lines[i].Text.Trim();
                             if (last_line.Length >= 1)
@@ -498,7 +498,7 @@ namespace ScintillaNETV2.Highlight
             // The search goes upward for a function-like line. If none is found, or it is more
             // than 3 lines away, the nearest one below is also looked for, and the closer of the
             // two is returned. On a tie the upper line wins.
-            var curline = high_editor.Editor.LineFromPosition(high_editor.Editor.CurrentPosition==0?high_editor.Editor.FirstVisibleLine:high_editor.Editor.CurrentPosition);
+            var curline = high_editor.Editor.CurrentPosition==0?high_editor.Editor.FirstVisibleLine:high_editor.Editor.LineFromPosition(high_editor.Editor.CurrentPosition);
             var lines = high_editor.Editor.Lines;
             string pre_fun_str = "";
             var pre_fun_line = -1;
@@ -561,7 +561,7 @@ namespace ScintillaNETV2.Highlight
             if (high_editor.Editor.CurrentPosition == 0 && high_editor.Editor.FirstVisibleLine == 0)
                 return 0;
             int firstshowline = 0;
-            var curline = high_editor.Editor.LineFromPosition(high_editor.Editor.CurrentPosition == 0 ? high_editor.Editor.FirstVisibleLine : high_editor.Editor.CurrentPosition);
+            var curline = high_editor.Editor.CurrentPosition == 0 ? high_editor.Editor.FirstVisibleLine : high_editor.Editor.LineFromPosition(high_editor.Editor.CurrentPosition);
             var lines = high_editor.Editor.Lines;
             string fun_str;
             int fun_line_num;
@@ -654,9 +654,9 @@ namespace ScintillaNETV2.Highlight
             int ic = text.IndexOf(search_text);
             while (ic != -1)
             {
-                // The word-boundary check is skipped for a match at offset 0 or at the last
-                // character. A match there is counted without looking at its neighbours.
-                if (ic > 0 && ic < mc-1)
+                // The preceding character is checked only when it exists. A match at offset 0
+                // therefore has a word start.
+                if (ic > 0)
                 {
                     var pre_char = text.Substring(ic - 1, 1)[0];
                     if((pre_char >= 'a' && pre_char <= 'z') ||
@@ -667,19 +667,19 @@ namespace ScintillaNETV2.Highlight
                         ic = text.IndexOf(search_text, ic + ms);
                         continue;
                     }
-                    // The following character is checked only when it exists. A match that ends
-                    // exactly at the end of the text therefore counts as a whole word.
-                    if (ic+ms <= mc-1)
+                }
+                // The following character is checked only when it exists. A match that ends
+                // exactly at the end of the text therefore counts as a whole word.
+                if (ic+ms <= mc-1)
+                {
+                    var end_char = text.Substring(ic + ms, 1)[0];
+                    if ((end_char >= 'a' && end_char <= 'z') ||
+                   (end_char >= 'A' && end_char <= 'Z') ||
+                   (end_char >= '0' && end_char <= '9') ||
+                   end_char == '_')
                     {
-                        var end_char = text.Substring(ic + ms, 1)[0];
-                        if ((end_char >= 'a' && end_char <= 'z') ||
-                       (end_char >= 'A' && end_char <= 'Z') ||
-                       (end_char >= '0' && end_char <= '9') ||
-                       end_char == '_')
-                        {
-                            ic = text.IndexOf(search_text, ic + ms);
-                            continue;
-                        }
+                        ic = text.IndexOf(search_text, ic + ms);
+                        continue;
                     }
                 }
 
