@@ -228,8 +228,8 @@ namespace galreNo
 
                         // In index mode, the stored index is used only when it lies in 0..Count-1.
                         // Otherwise the default index is used if it is in range, and failing both,
-                        // index 0. For example, with 3 items, a stored 5 and a default of 1, index
-                        // 1 is selected.
+                        // index 0 if the list has items. For example, with 3 items, a stored 5 and
+                        // a default of 1, index 1 is selected.
                         if (iteam.value_type == Pram.CValueType.ItemIndex || iteam.value_type == Pram.CValueType.ContentIndex)
                         {
                             int defIndex = iteam.defValue.ToInt(0);
@@ -245,7 +245,7 @@ namespace galreNo
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = defIndex;
                             }
-                            else
+                            else if (((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
@@ -279,9 +279,9 @@ namespace galreNo
                                     IsSelected = true;
                                 }
                             }
-                            // When no item matches, the first entry is selected instead, whatever
-                            // the stored or default value was.
-                            if (!IsSelected)
+                            // When no item matches, the first entry, if any, is selected instead,
+                            // whatever the stored or default value was.
+                            if (!IsSelected && ((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
@@ -346,7 +346,7 @@ namespace galreNo
                         {
                             int defIndex = iteam.defValue.ToInt(0);
                             // Same bounds rule as the XML branch: stored index, then default
-                            // index, then 0.
+                            // index, then 0 if the list has items.
                             int selectIndex = ini.ReadIni(Section, iteam.id, iteam.defValue.ToInt(0));
 
                             if (((ComboBox)iteam.control).Items.Count > selectIndex && selectIndex >= 0)
@@ -357,7 +357,7 @@ namespace galreNo
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = defIndex;
                             }
-                            else
+                            else if (((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
@@ -376,7 +376,7 @@ namespace galreNo
                         else if (iteam.value_type == Pram.CValueType.ObjectItem)
                         {
                             // Same matching rule as the XML branch: the last matching Id wins, and
-                            // index 0 is used when nothing matches.
+                            // index 0, if any, is used when nothing matches.
                             var ls = ini.ReadIni(Section, iteam.id, iteam.defValue.ToString());
                             bool IsSelected = false;
                             for (int n = 0; n < ((ComboBox)iteam.control).Items.Count; n++)
@@ -388,7 +388,7 @@ namespace galreNo
                                     IsSelected = true;
                                 }
                             }
-                            if (!IsSelected)
+                            if (!IsSelected && ((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
@@ -476,7 +476,7 @@ namespace galreNo
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = defIndex;
                             }
-                            else
+                            else if (((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
@@ -494,7 +494,8 @@ namespace galreNo
                         }
                         else if (iteam.value_type == Pram.CValueType.ObjectItem)
                         {
-                            // The last matching Id wins, and index 0 is used when nothing matches.
+                            // The last matching Id wins, and index 0, if any, is used when nothing
+                            // matches.
                             var ls = jObject.GetJsonValue(iteam.id, iteam.defValue.ToString());
                             bool IsSelected = false;
                             for (int n = 0; n < ((ComboBox)iteam.control).Items.Count; n++)
@@ -506,7 +507,7 @@ namespace galreNo
                                     IsSelected = true;
                                 }
                             }
-                            if (!IsSelected)
+                            if (!IsSelected && ((ComboBox)iteam.control).Items.Count > 0)
                             {
                                 ((ComboBox)iteam.control).SelectedIndex = 0;
                             }
