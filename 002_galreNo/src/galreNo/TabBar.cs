@@ -213,6 +213,7 @@ namespace galreNo
                 if (lb != null)
                 {
                     this.Controls.Remove(lb);
+                    lb.Dispose();
                 }
             }
             list_ctl.Clear();
@@ -250,8 +251,8 @@ namespace galreNo
                 // The tab's index, read back in the click handler.
                 _lbl.Tag = I;
                 list_ctl.Add(_lbl);
-                // After every rebuild, the first tab is drawn as selected.
-                if (I == 0)
+                // After every rebuild, the tab at SelectedIndex is drawn as selected.
+                if (I == _SelectedIndex)
                 {
 
                     _lbl.ForeColor = Selected_Color;
@@ -300,6 +301,7 @@ namespace galreNo
                     };
 
             }           
+            ds.Dispose();
         }
 
 
