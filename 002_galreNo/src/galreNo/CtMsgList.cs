@@ -32,6 +32,9 @@ namespace galreNo
 		}
 		public void Clear()
 		{
+			// Disposing an item also takes it out of Controls.
+			for (int i = Controls.Count - 1; i >= 0; i--)
+				Controls[i].Dispose();
 			Controls.Clear();
 			iTop = 0;
 		}
