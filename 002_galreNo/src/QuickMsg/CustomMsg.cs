@@ -19,6 +19,8 @@ namespace QuickMsg
 
 		[System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "SetWindowLong", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
 		private static extern IntPtr SetWindowLong(IntPtr hWnd, int nIndex, WndProcDelegate wndProcDelegate);
+		[System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "SetWindowLongPtr", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
+		private static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, WndProcDelegate wndProcDelegate);
 
 		public delegate void ClosingEventHandler(object sender ,bool cancel);
 		public delegate void MsgEventHandler(object sender, MsgArgs e);
@@ -37,8 +39,9 @@ namespace QuickMsg
 			handle=_form.Handle;
 			wndProcDelegate=new WndProcDelegate(WndProc);
 			// Index -4 is GWL_WNDPROC: this subclasses the form's window and keeps the previous
-			// procedure so every message can be forwarded to it.
-			oldWndFunc = SetWindowLong(handle, -4, wndProcDelegate);
+			// procedure so every message can be forwarded to it. A 64-bit process needs the Ptr
+			// form, which keeps the whole pointer.
+			oldWndFunc = IntPtr.Size == 8 ? SetWindowLongPtr(handle, -4, wndProcDelegate) : SetWindowLong(handle, -4, wndProcDelegate);
 		}
 
 		~CustomMsg()

@@ -82,12 +82,15 @@ namespace QuickMsg
 		public bool HaveClient(IntPtr handle)
 		{
 			bool have = false;
-			for (int i = 0; i < Client_list.Count; i++)
+			lock (Client_list)
 			{
-				if (Client_list[i].Handle == handle)
+				for (int i = 0; i < Client_list.Count; i++)
 				{
-					have = true;
-					break;
+					if (Client_list[i].Handle == handle)
+					{
+						have = true;
+						break;
+					}
 				}
 			}
 			return have;
@@ -118,11 +121,14 @@ namespace QuickMsg
 		/// <returns></returns>
 		public ClientItem GetClientItem(string ClientId)
 		{
-			for (int i = this.Client_list.Count - 1; i >= 0; i--)
+			lock (Client_list)
 			{
-				if (this.Client_list[i].ClientId == ClientId)
+				for (int i = this.Client_list.Count - 1; i >= 0; i--)
 				{
-					return this.Client_list[i];
+					if (this.Client_list[i].ClientId == ClientId)
+					{
+						return this.Client_list[i];
+					}
 				}
 			}
 			return null;
@@ -134,11 +140,14 @@ namespace QuickMsg
 		/// <returns></returns>
 		public ClientItem GetClientItem(IntPtr Handle)
 		{
-			for (int i = this.Client_list.Count - 1; i >= 0; i--)
+			lock (Client_list)
 			{
-				if (this.Client_list[i].Handle == Handle)
+				for (int i = this.Client_list.Count - 1; i >= 0; i--)
 				{
-					return this.Client_list[i];
+					if (this.Client_list[i].Handle == Handle)
+					{
+						return this.Client_list[i];
+					}
 				}
 			}
 			return null;
@@ -150,8 +159,11 @@ namespace QuickMsg
 		{
 			// Notifications go out synchronously before the list is cleared, so every listed
 			// client is reached first.
-			SendAll(1000, "close");
-			Client_list.Clear();
+			lock (Client_list)
+			{
+				SendAll(1000, "close");
+				Client_list.Clear();
+			}
 		}
 		/// <summary>
 		/// 关闭指定客户端
@@ -172,21 +184,27 @@ namespace QuickMsg
 			MSG.Send(item.Handle, 1000, "close");
 			// Walks backwards so RemoveAt does not skip entries, and removes every entry sharing
 			// the handle.
-			for (int i = this.Client_list.Count - 1; i >= 0; i--)
+			lock (Client_list)
 			{
-				if (this.Client_list[i].Handle == item.Handle)
+				for (int i = this.Client_list.Count - 1; i >= 0; i--)
 				{
-					this.Client_list.RemoveAt(i);
+					if (this.Client_list[i].Handle == item.Handle)
+					{
+						this.Client_list.RemoveAt(i);
+					}
 				}
 			}
 		}
 
 		public void SendAll(int wParam, string msg)
 		{
-			for (int i = 0; i < Client_list.Count; i++)
+			lock (Client_list)
 			{
-				// Synchronous send: a client window that does not respond stalls the loop.
-				MSG.Send2(Client_list[i].Handle, wParam, msg);
+				for (int i = 0; i < Client_list.Count; i++)
+				{
+					// Synchronous send: a client window that does not respond stalls the loop.
+					MSG.Send2(Client_list[i].Handle, wParam, msg);
+				}
 			}
 		}
 
@@ -200,13 +218,16 @@ namespace QuickMsg
 		/// <param name="dt">指定时间</param>
 		public void CloseLoseClient(DateTime dt)
 		{
-			for (int i = this.Client_list.Count - 1; i >= 0; i--)
+			lock (Client_list)
 			{
-				// Entries whose last heartbeat is at or before dt are dropped without being
-				// notified.
-				if (Client_list[i].HeartTime <= dt)
+				for (int i = this.Client_list.Count - 1; i >= 0; i--)
 				{
-					this.Client_list.RemoveAt(i);
+					// Entries whose last heartbeat is at or before dt are dropped without being
+					// notified.
+					if (Client_list[i].HeartTime <= dt)
+					{
+						this.Client_list.RemoveAt(i);
+					}
 				}
 			}
 		}
@@ -227,12 +248,15 @@ namespace QuickMsg
 				{
 					case "disconnect":
 						//从客户端清单中移除下线客户端
-						for (int i = this.Client_list.Count - 1; i >= 0; i--)
+						lock (Client_list)
 						{
-							if (this.Client_list[i].Handle == e.From_handle)
+							for (int i = this.Client_list.Count - 1; i >= 0; i--)
 							{
-								this.Client_list.RemoveAt(i);
-								break;
+								if (this.Client_list[i].Handle == e.From_handle)
+								{
+									this.Client_list.RemoveAt(i);
+									break;
+								}
 							}
 						}
 						this.OnDisConnect?.Invoke(this, e);
@@ -242,12 +266,15 @@ namespace QuickMsg
 						/*心跳包*/
 						this.MSG.Send(e.From_handle, 1000, "heart");
 						/*更新客户端的心跳时间*/
-						for (int i = this.Client_list.Count - 1; i >= 0; i--)
+						lock (Client_list)
 						{
-							if (this.Client_list[i].Handle == e.From_handle)
+							for (int i = this.Client_list.Count - 1; i >= 0; i--)
 							{
-								this.Client_list[i].HeartTime = System.DateTime.Now;
-								break;
+								if (this.Client_list[i].Handle == e.From_handle)
+								{
+									this.Client_list[i].HeartTime = System.DateTime.Now;
+									break;
+								}
 							}
 						}
 						break;
@@ -268,26 +295,29 @@ namespace QuickMsg
 								if (!e.Cancel)
 								{
 
-									bool have = false;
-									for (int i = 0; i < Client_list.Count; i++)
+									lock (Client_list)
 									{
-										if (Client_list[i].Handle == e.From_handle)
+										bool have = false;
+										for (int i = 0; i < Client_list.Count; i++)
 										{
-											// A client reconnecting with a known handle only
-											// refreshes ConnectTime; its ClientId and HeartTime
-											// stay as before.
-											Client_list[i].ConnectTime = System.DateTime.Now;
-											have = true;
-											break;
+											if (Client_list[i].Handle == e.From_handle)
+											{
+												// A client reconnecting with a known handle only
+												// refreshes ConnectTime; its ClientId and HeartTime
+												// stay as before.
+												Client_list[i].ConnectTime = System.DateTime.Now;
+												have = true;
+												break;
+											}
 										}
-									}
-									if (!have)
-									{
-										Client_list.Add(new ClientItem
+										if (!have)
 										{
-											Handle = e.From_handle,
-											ClientId = st.GetAttrValue("clientid")
-										});
+											Client_list.Add(new ClientItem
+											{
+												Handle = e.From_handle,
+												ClientId = st.GetAttrValue("clientid")
+											});
+										}
 									}
 
 									// The reply uses the request's wParam, which is 1000 here, so

@@ -342,8 +342,8 @@ namespace galreNo
                     m_Value |= 0x0002;
                 }
                 if ((m_Modifiers & Keys.Shift) != 0 ||
-                    (m_Modifiers & Keys.LShiftKey) != 0 ||
-                    (m_Modifiers & Keys.RShiftKey) != 0)
+                    (m_Modifiers & Keys.KeyCode) == Keys.LShiftKey ||
+                    (m_Modifiers & Keys.KeyCode) == Keys.RShiftKey)
                 {
                     m_Value |= 0x0004;
                 }
