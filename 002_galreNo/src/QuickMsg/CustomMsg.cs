@@ -22,7 +22,7 @@ namespace QuickMsg
 		[System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "SetWindowLongPtr", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
 		private static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, WndProcDelegate wndProcDelegate);
 
-		public delegate void ClosingEventHandler(object sender ,bool cancel);
+		public delegate void ClosingEventHandler(object sender ,ref bool cancel);
 		public delegate void MsgEventHandler(object sender, MsgArgs e);
 		public delegate void SizeEventHandler(object sender, int Width,int Height);
 		/// <summary>

@@ -101,9 +101,9 @@ namespace QuickMsg
 					case "close":
 						IsOk = false;
 						bool cancel = false;
-						// cancel is passed by value, so handlers cannot change it and OnClose is
-						// always raised after OnClosing.
-						OnClosing?.Invoke(this, cancel);
+						// cancel is passed by reference, so a handler can set it to keep OnClose
+						// from being raised.
+						OnClosing?.Invoke(this, ref cancel);
 						if (!cancel)
 						{
 							OnClose?.Invoke(this, new EventArgs());

@@ -22,9 +22,9 @@ namespace WelveVio
         public string GetWMI(string sql)
         {
             //such as sql="select * from Win32_Product"
-            System.Management.ManagementObjectSearcher query1 = new System.Management.ManagementObjectSearcher(sql);
-            System.Management.ManagementObjectCollection queryCollection1 = query1.Get();
-            ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
+            using System.Management.ManagementObjectSearcher query1 = new System.Management.ManagementObjectSearcher(sql);
+            using System.Management.ManagementObjectCollection queryCollection1 = query1.Get();
+            using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
             string str = "";
             while (it.MoveNext())
             {
@@ -67,9 +67,9 @@ namespace WelveVio
         public static string GetMemoryInfo()
         {
             string ret2 = "";
-            ManagementObjectSearcher query2 = new System.Management.ManagementObjectSearcher("select * from Win32_PhysicalMemory");
-            ManagementObjectCollection queryCollection2 = query2.Get();
-            ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection2.GetEnumerator();
+            using ManagementObjectSearcher query2 = new System.Management.ManagementObjectSearcher("select * from Win32_PhysicalMemory");
+            using ManagementObjectCollection queryCollection2 = query2.Get();
+            using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection2.GetEnumerator();
             long allGB = 0;
             int num = 0;
             Dictionary<string, int> di = new Dictionary<string, int>();
@@ -186,8 +186,8 @@ namespace WelveVio
         public static string GetVideoInfo()
         {
             string ret2 = "";
-            ManagementObjectSearcher query = new ManagementObjectSearcher("select * from Win32_VideoController");
-            ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
+            using ManagementObjectSearcher query = new ManagementObjectSearcher("select * from Win32_VideoController");
+            using ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
             while (it.MoveNext())
             {
                 PropertyDataCollection props = (it.Current as ManagementObject).Properties;
@@ -234,7 +234,7 @@ namespace WelveVio
         public static List<string> GetDiskListInfo()
         {
             List<string> ret = new();
-            ManagementObjectSearcher query = new System.Management.ManagementObjectSearcher("select * from Win32_DiskDrive");
+            using ManagementObjectSearcher query = new System.Management.ManagementObjectSearcher("select * from Win32_DiskDrive");
             List<ManagementObject> list = query.Get().OfType<ManagementObject>().ToList();
             for (int i = 0; i < list.Count; i++)
             {
@@ -321,8 +321,8 @@ namespace WelveVio
         public static string GetBaseBoardInfo(bool showChsName = true)
         {
             string ret2 = "";
-            ManagementObjectSearcher query = new ManagementObjectSearcher("select * from WIN32_BaseBoard");
-            ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
+            using ManagementObjectSearcher query = new ManagementObjectSearcher("select * from WIN32_BaseBoard");
+            using ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
             while (it.MoveNext())
             {
                 PropertyDataCollection pds = (it.Current as ManagementObject).Properties;
@@ -359,9 +359,9 @@ namespace WelveVio
             List<Dictionary<string, string>> ret = new List<Dictionary<string, string>>();
             try
             {
-                System.Management.ManagementObjectSearcher query1 = scope.Length == 0 ? new System.Management.ManagementObjectSearcher(sql) : new System.Management.ManagementObjectSearcher(scope, sql);
-                System.Management.ManagementObjectCollection queryCollection1 = query1.Get();
-                ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
+                using System.Management.ManagementObjectSearcher query1 = scope.Length == 0 ? new System.Management.ManagementObjectSearcher(sql) : new System.Management.ManagementObjectSearcher(scope, sql);
+                using System.Management.ManagementObjectCollection queryCollection1 = query1.Get();
+                using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
                 while (it.MoveNext())
                 {
                     Dictionary<string, string> map = new Dictionary<string, string>();
@@ -419,7 +419,7 @@ namespace WelveVio
             if (File.Exists(fileName))
             {
                 Ini ini = new(fileName);
-                name = ini.ReadIni(Manufacturer, "name", Manufacturer);
+                name = ini.ReadIni(Manufacturer, "name", "");
             }
 
             // The table is consulted only when there is no ini file or it gives an empty value.
@@ -507,7 +507,7 @@ namespace WelveVio
             string cpuInfo = "";//cpu序列号  
             try
             {
-                ManagementObjectSearcher cimobject = new System.Management.ManagementObjectSearcher("SELECT ProcessorId FROM Win32_Processor");
+                using ManagementObjectSearcher cimobject = new System.Management.ManagementObjectSearcher("SELECT ProcessorId FROM Win32_Processor");
                 foreach (System.Management.ManagementObject mo in cimobject.Get())
                 {
                     // Only the first processor's ID is returned. Any WMI failure yields an empty
@@ -529,12 +529,12 @@ namespace WelveVio
         /// <returns></returns>  
         public static string GetCPU()
         {
-            var query1 = new ManagementObjectSearcher();    //用于查询一些如系统信息的管理对象
+            using var query1 = new ManagementObjectSearcher();    //用于查询一些如系统信息的管理对象
             // Only Name is requested. Matching names are counted, so two identical CPUs show as
             // "(name)*2".
             query1.Query = new SelectQuery("Win32_Processor ", "", new string[] { "Name" });   //WMI查询语言
-            ManagementObjectCollection queryCollection1 = query1.Get();//获取可管理资源
-            ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
+            using ManagementObjectCollection queryCollection1 = query1.Get();//获取可管理资源
+            using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection1.GetEnumerator();
             string ret = "";
             Dictionary<string, int> di = new Dictionary<string, int>();
             while (it.MoveNext())

@@ -166,14 +166,19 @@ namespace galreNo
             drawFormat.FormatFlags = StringFormatFlags.NoWrap;
             drawFormat.LineAlignment = StringAlignment.Center;
             drawFormat.Alignment = StringAlignment.Center;
-            Pen pen = new Pen(new SolidBrush(ClearBtnState == ControlState.Hover ? Color.FromArgb(43, 141, 225) : ForeColor), 1f);
-            e.Graphics.DrawPath(pen, MGdu.WinFormUI.MyGraphics.GraphicsPathHelper.CreateCloseFlagPath(ClearBtnRect));
+            Pen pen = new Pen(ClearBtnState == ControlState.Hover ? Color.FromArgb(43, 141, 225) : ForeColor, 1f);
+            GraphicsPath path = MGdu.WinFormUI.MyGraphics.GraphicsPathHelper.CreateCloseFlagPath(ClearBtnRect);
+            e.Graphics.DrawPath(pen, path);
+            path.Dispose();
             pen.Dispose();
 
             // The format is centred for the glyph pass; only the text is drawn left-aligned. The
             // leading space gives a small left gap.
             drawFormat.Alignment = StringAlignment.Near;
-            e.Graphics.DrawString(" " + tmpText, Font, new SolidBrush(ForeColor), HotKeyTextRect, drawFormat);
+            SolidBrush brush = new SolidBrush(ForeColor);
+            e.Graphics.DrawString(" " + tmpText, Font, brush, HotKeyTextRect, drawFormat);
+            brush.Dispose();
+            drawFormat.Dispose();
 
 
             ControlPaint.DrawBorder(e.Graphics, ClientRectangle, this.ControlState == ControlState.Hover ? Color.FromArgb(43, 141, 225) : SkinHelp.DefalutBorderColor, ButtonBorderStyle.Solid);
@@ -427,6 +432,7 @@ namespace galreNo
             {
                 m_Modifiers = Keys.None;
                 tmpText = "错误的热键";
+                Invalidate();
             }
             e.Handled = false;
             base.OnKeyUp(e);

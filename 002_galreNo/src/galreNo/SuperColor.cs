@@ -69,6 +69,7 @@ namespace galreNo
                         // closes with OK.
                         BackColor = frm.LblColor.BackColor;
                     }
+                    frm.Dispose();
                 }
                 //左键弹出选色器
                 else
@@ -92,6 +93,7 @@ namespace galreNo
                 getColors.Tag = this;
                 getColors.ShowDialog();
                 getColors.OnColorChanged -= GetColors_OnColorChanged;
+                getColors.Dispose();
             }
         }
 

@@ -290,8 +290,9 @@ namespace galreNo
         private void RySearch_Paint(object sender, PaintEventArgs e)
         {
             // Width − 1 and Height − 1 keep the one-pixel border inside the control.
-            e.Graphics.DrawRectangle(new Pen(SkinHelp.DefalutBorderColor), 
-                new Rectangle(0, 0, Width - 1, Height - 1));
+            using (Pen pen = new Pen(SkinHelp.DefalutBorderColor))
+                e.Graphics.DrawRectangle(pen, 
+                    new Rectangle(0, 0, Width - 1, Height - 1));
         }
 
 
