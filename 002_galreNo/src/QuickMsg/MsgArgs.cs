@@ -10,7 +10,7 @@ namespace QuickMsg
 		/// <summary>
 		/// 是否已处理该消息
 		/// </summary>
-		public bool Cancel { get; internal set; }
+		public bool Cancel { get; set; }
 		/// <summary>
 		/// 消息发送者
 		/// </summary>

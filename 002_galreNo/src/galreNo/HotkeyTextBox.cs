@@ -200,6 +200,7 @@ namespace galreNo
         /// <param name="e"></param>
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
         }
 
         /// <summary>

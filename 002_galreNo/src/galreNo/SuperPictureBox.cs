@@ -117,7 +117,9 @@ namespace galreNo
                     LoadPic(url,Referer);
                 })).Start();
             else
-                LoadPic(url, Referer);
+                // Synchronous: set here on the calling (UI) thread, like LoadFromFile, instead of
+                // waiting in LoadPic for a handle that this same thread would have to create.
+                this.Image = RyImage.LoadPic(url, Referer);
         }
 
         protected override void Dispose(bool disposing)
