@@ -132,6 +132,23 @@ namespace TimeClock.Tests
         }
 
         [Fact]
+        public void DataProvider_GetInsert_copies_a_null_blob_as_null()
+        {
+            RyQuickSQL quick = new RyQuickSQL("Files");
+            quick.AddField("Name", "a");
+            quick.AddField("Data", new byte[] { 1, 2 });
+            IDbInterface db = new SQLiteDataProvider();
+            Assert.Equal(1, db.ConnDb(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + "\\a.dat|"));
+            db.CreateDb(quick);
+            quick.Clear();
+            quick.AddField("Name", "no data");
+            Assert.Equal(1, db.Insert(quick));
+            var list = new DataProvider().GetInsert(db.ReadData("select * from Files"));
+            Assert.Null(list[0].List.Find(f => f.Key == "Data").Value);
+            db.Free();
+        }
+
+        [Fact]
         public void MSSQLDb_reports_failures_with_one_id()
         {
             MSSQLDb db = new MSSQLDb("Data Source=127.0.0.1,1;Connect Timeout=2");

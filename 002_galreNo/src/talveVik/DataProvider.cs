@@ -143,9 +143,8 @@ namespace talveVik
                                         RSQL.AddField(column.ColumnName, ds.Tables[0].Rows[i][column].ToBool());
                                         break;
                                     case "System.Byte[]":
-                                        // A direct cast is used here, so a DBNull value in a byte
-                                        // array column throws instead of converting.
-                                        RSQL.AddField(column.ColumnName, (Byte[])ds.Tables[0].Rows[i][column]);
+                                        // A DBNull value in a byte array column is copied as null.
+                                        RSQL.AddField(column.ColumnName, ds.Tables[0].Rows[i][column] as Byte[]);
                                         break;
                                 }
                             }
