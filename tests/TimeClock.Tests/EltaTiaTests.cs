@@ -72,6 +72,14 @@ namespace TimeClock.Tests
         }
 
         [Fact]
+        public void Drawing_error_reaches_the_caller()
+        {
+            var sp = new SmartPrint();
+            sp.OnDataSet += (string src, out DataTable dt) => dt = null;
+            Assert.ThrowsAny<System.Exception>(() => PrintPages(sp, true));
+        }
+
+        [Fact]
         public void Print_range_of_first_page_only_prints_one_page()
         {
             // 打印对话框的第1-1页,按frmPrintPreview换算为从0开始的页序

@@ -228,7 +228,7 @@ namespace EltaTia
                 //设置背景图
                 if (File.Exists(PreviewPath))
                 {
-                    Image imgBackGround = Image.FromFile(PreviewPath);
+                    using Image imgBackGround = Image.FromFile(PreviewPath);
                     if (isPreview)
                     {
                         Bitmap bitimg = (Bitmap)imgBackGround;
@@ -240,7 +240,7 @@ namespace EltaTia
                 {
                     storage_xml.SelectNode3(xl[i]);
                     //获取设置的字体 
-                    Font f = new Font(FontName, storage_xml.GetAttrValueByInt("FontSize", 10), FontStyle.Regular);
+                    using Font f = new Font(FontName, storage_xml.GetAttrValueByInt("FontSize", 10), FontStyle.Regular);
                     //获取自动换行项。如果不换行，超范围的字会显示不全
                     bool isAutoline = storage_xml.GetAttrValueByBool("Multiline", false);
                     //获取设置的宽高坐标
@@ -361,7 +361,7 @@ namespace EltaTia
                         if (s1 != "")
                         {
                             //设置输出格式
-                            StringFormat strformat = new StringFormat();
+                            using StringFormat strformat = new StringFormat();
                             Brush fbr = Brushes.Black;
                             if (storage_xml.GetAttrValue("NoPrint", false))
                             {
@@ -414,7 +414,11 @@ namespace EltaTia
 
 
             }
-            catch { }
+            catch
+            {
+                // A drawing error ends the job at the caller, before the page-continuation below.
+                throw;
+            }
 
             bool IsOK = true;
             foreach (DictionaryEntry item in dt_list)

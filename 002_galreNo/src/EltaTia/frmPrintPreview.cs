@@ -58,6 +58,8 @@ namespace EltaTia
         }
         public void Print_Doc_EndPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
+            //打印所选页时不改总页数
+            if (!_SmartPrint.IsPreview) return;
             TotalPageCount = _SmartPrint.curPageIndex + 1;
             Text = "打印预览(共" + (_SmartPrint.curPageIndex + 1).ToString() + "页,当前第" + (printPreviewControl1.StartPage + 1).ToString() + "页)";
 
@@ -99,7 +101,7 @@ namespace EltaTia
             {
                 printPreviewControl1.StartPage -= 1;
             }
-            Text = "打印预览(共" + (_SmartPrint.curPageIndex + 1).ToString() + "页,当前第" + (printPreviewControl1.StartPage + 1).ToString() + "页)";
+            Text = "打印预览(共" + TotalPageCount.ToString() + "页,当前第" + (printPreviewControl1.StartPage + 1).ToString() + "页)";
         }
 
         private void BtnNext_Click(object sender, EventArgs e)
@@ -108,7 +110,7 @@ namespace EltaTia
             {
                 printPreviewControl1.StartPage += 1;
             }
-            Text = "打印预览(共" + (_SmartPrint.curPageIndex + 1).ToString() + "页,当前第" + (printPreviewControl1.StartPage + 1).ToString() + "页)";
+            Text = "打印预览(共" + TotalPageCount.ToString() + "页,当前第" + (printPreviewControl1.StartPage + 1).ToString() + "页)";
         }
 
         private void frmPrintPreview_FormClosed(object sender, FormClosedEventArgs e)
