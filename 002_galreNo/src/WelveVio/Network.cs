@@ -101,7 +101,9 @@ namespace WelveVio
 
 
                 IPAddress strip = IPAddress.Parse(_ip);
-                UdpClient client = new UdpClient();
+                using UdpClient client = new UdpClient();
+                // Sending to the .255 address needs broadcast enabled on the socket.
+                client.EnableBroadcast = true;
 
                 var dbip = strip.GetAddressBytes();
                 dbip[dbip.Length - 1] = 255;
@@ -156,7 +158,7 @@ namespace WelveVio
                 if (mac == null) return -2;
 
 
-                UdpClient client = new UdpClient();
+                using UdpClient client = new UdpClient();
                 // The hostname is resolved and the packet is sent straight to it on the given
                 // port, with no broadcast rewrite. This allows waking through a forwarded router
                 // port.
