@@ -61,7 +61,7 @@ namespace quadaDex {
                 //ファイルパス
                 m_musicPath = Path.Combine(folder_path, "temp.mp3");
                 //ファイル出力
-                FileStream op = new FileStream(m_musicPath, FileMode.Create);
+                using FileStream op = new FileStream(m_musicPath, FileMode.Create);
                 // Music must not be null; a null array or a failed write is swallowed by the
                 // catch, and m_musicPath still names the file.
                 op.Write(Music, 0, Music.Length);
@@ -81,10 +81,9 @@ namespace quadaDex {
         }
 
         /// <summary>
-        /// The bytes are written to temp.mp3 in the Windows folder, which can fail without write
-        /// access there.
+        /// The bytes are written to temp.mp3 in the user's temp folder.
         /// </summary>
-        public SoundPlay(byte[] Music, IntPtr Handle) : this(Music, @"C:\Windows\", Handle)
+        public SoundPlay(byte[] Music, IntPtr Handle) : this(Music, Path.GetTempPath(), Handle)
         {
         }
 
