@@ -23,7 +23,7 @@ namespace quadaDex
             if (!GetLastInputInfo(ref vLastInputInfo))
                 return 0;
             else
-                return Environment.TickCount - (long)vLastInputInfo.dwTime;
+                return unchecked((uint)Environment.TickCount - vLastInputInfo.dwTime);
         }
 
         /// <summary>
