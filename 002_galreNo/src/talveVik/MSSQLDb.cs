@@ -182,14 +182,12 @@ namespace talveVik
 
             try
             {
-                SqlCommand cmd = SQL_cn.CreateCommand();
+                using SqlCommand cmd = SQL_cn.CreateCommand();
                 cmd.Parameters.Clear();
                 cmd.CommandText = SQLText;
                 if (commandParameters.Length > 0)
                     cmd.Parameters.AddRange(commandParameters);
-                // The reader is closed only on the success path. When a read throws, it stays open
-                // and blocks later commands on this connection.
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 string[] rs = null;
                 // Only the first row is taken, because the loop breaks at once. Null means the
                 // query returned no rows.
@@ -203,6 +201,7 @@ namespace talveVik
                     }
                     break;
                 }
+                cmd.Parameters.Clear();
                 dr.Close();
                 cmd.Dispose();
                 return rs;
@@ -230,7 +229,7 @@ namespace talveVik
                 cmd.CommandText = SQLText;
                 if (commandParameters.Length > 0)
                     cmd.Parameters.AddRange(commandParameters);
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 string[] rs = null;
                 while (dr.Read())
                 {
@@ -276,7 +275,7 @@ namespace talveVik
                 SqlCommand cmd = SQL_cn.CreateCommand();
                 cmd.Parameters.Clear();
                 cmd.CommandText = SQLText;
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 string[] rs = null;
                 while (dr.Read())
                 {
@@ -312,7 +311,7 @@ namespace talveVik
                 SqlCommand cmd = SQL_cn.CreateCommand();
                 cmd.Parameters.Clear();
                 cmd.CommandText = SQLText;
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 string[] rs = null;
                 while (dr.Read())
                 {
@@ -388,9 +387,9 @@ namespace talveVik
                 // with the real string value.
                 cmd.Parameters.AddWithValue("@tvalue", DbType.String);
                 cmd.Parameters["@tvalue"].Value = value;
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 bool rs = false;
-                // Only the first matching row is examined, because every branch breaks.
+                // The loop stops at the first match that counts; the current record is passed over.
                 while (dr.Read())
                 {
                     // A negative curId means any match counts as existing.
@@ -399,13 +398,12 @@ namespace talveVik
                         rs = true;
                         break;
                     }
-                    // With curId set, the value counts as existing only when the first match has a
-                    // different id. The table must have an id column. If another row holds the
-                    // same value but comes second, it is not seen.
+                    // With curId set, the value counts as existing when any match has a different
+                    // id. The table must have an id column.
                     if (dr["id"].ToString() == curId.ToString())
                     {
                         rs = false;
-                        break;
+                        continue;
                     }
                     else
                     {
@@ -441,7 +439,7 @@ namespace talveVik
                     cmd.CommandText = SQLText;
                     if (commandParameters.Length > 0)
                         cmd.Parameters.AddRange(commandParameters);
-                    SqlDataReader dr = cmd.ExecuteReader();
+                    using SqlDataReader dr = cmd.ExecuteReader();
                     int rs = 0;
                     // The result is 1 if at least one row is returned and 0 if none. Its column
                     // values are never read.
@@ -477,7 +475,7 @@ namespace talveVik
                     SqlCommand cmd = SQL_cn.CreateCommand();
                     cmd.Parameters.Clear();
                     cmd.CommandText = SQLText;
-                    SqlDataReader dr = cmd.ExecuteReader();
+                    using SqlDataReader dr = cmd.ExecuteReader();
                     int rs = 0;
                     while (dr.Read())
                     {
