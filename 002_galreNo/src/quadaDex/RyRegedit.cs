@@ -767,9 +767,8 @@ namespace quadaDex
                 RegistryKey Shell = LRoot.OpenSubKey(ExtName + @"\shell", true);
                 if (Shell != null)
                 {
-                    // DeleteSubKeyTree on a missing sName throws. The empty catch then hides that
-                    // nothing was removed.
-                    Shell.DeleteSubKeyTree(sName);
+                    // A missing sName is no error, so Shell is closed either way.
+                    Shell.DeleteSubKeyTree(sName, false);
                     Shell.Close();
                 }
 
