@@ -187,7 +187,8 @@ namespace WelveVio
         {
             string ret2 = "";
             using ManagementObjectSearcher query = new ManagementObjectSearcher("select * from Win32_VideoController");
-            using ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
+            using ManagementObjectCollection queryCollection = query.Get();
+            using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection.GetEnumerator();
             while (it.MoveNext())
             {
                 PropertyDataCollection props = (it.Current as ManagementObject).Properties;
@@ -235,7 +236,8 @@ namespace WelveVio
         {
             List<string> ret = new();
             using ManagementObjectSearcher query = new System.Management.ManagementObjectSearcher("select * from Win32_DiskDrive");
-            List<ManagementObject> list = query.Get().OfType<ManagementObject>().ToList();
+            using ManagementObjectCollection queryCollection = query.Get();
+            List<ManagementObject> list = queryCollection.OfType<ManagementObject>().ToList();
             for (int i = 0; i < list.Count; i++)
             {
                 PropertyDataCollection pds = list[i].Properties;
@@ -322,7 +324,8 @@ namespace WelveVio
         {
             string ret2 = "";
             using ManagementObjectSearcher query = new ManagementObjectSearcher("select * from WIN32_BaseBoard");
-            using ManagementObjectCollection.ManagementObjectEnumerator it = query.Get().GetEnumerator();
+            using ManagementObjectCollection queryCollection = query.Get();
+            using ManagementObjectCollection.ManagementObjectEnumerator it = queryCollection.GetEnumerator();
             while (it.MoveNext())
             {
                 PropertyDataCollection pds = (it.Current as ManagementObject).Properties;
@@ -508,7 +511,8 @@ namespace WelveVio
             try
             {
                 using ManagementObjectSearcher cimobject = new System.Management.ManagementObjectSearcher("SELECT ProcessorId FROM Win32_Processor");
-                foreach (System.Management.ManagementObject mo in cimobject.Get())
+                using ManagementObjectCollection moc = cimobject.Get();
+                foreach (System.Management.ManagementObject mo in moc)
                 {
                     // Only the first processor's ID is returned. Any WMI failure yields an empty
                     // string.
