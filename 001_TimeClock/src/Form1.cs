@@ -65,7 +65,7 @@ namespace TimeClock
         }
         private void timer1_Tick(object sender, EventArgs e)
         {
-            string left = FrmTip.bc((int)Math.Max(Obvitec_Info.Timer_index, 0));
+            string left = FrmTip.GetTimeStr((int)Math.Max(Obvitec_Info.Timer_index, 0));
             if (!Obvitec_Info.RestTip_On)
             {
                 LblRest.Text = "休息提醒已关闭";

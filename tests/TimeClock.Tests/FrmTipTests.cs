@@ -79,7 +79,7 @@ namespace TimeClock.Tests
             Label label = Find<Label>(frm, "LblCloseTime");
             Pump(() => label.Text != "未知", 3000);
             Assert.Equal("本界面将在 59秒 后关闭", label.Text);
-            typeof(FrmTip).GetField("_CloseMinute", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, 2);
+            typeof(FrmTip).GetField("_CloseSecond", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, 2);
             Pump(() => frm.IsDisposed, 4000);
             Assert.True(frm.IsDisposed);
         }

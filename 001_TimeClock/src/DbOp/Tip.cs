@@ -226,8 +226,7 @@ namespace TimeClock.DbOp
                     }
                     if (!isAddedd)
                     {
-                        var d2 = NextTipTime.Value;
-                        _NextTipTimeStr = Obvitec_Db.GetNextTipTimeStr(d2, false);
+                        _NextTipTimeStr = Obvitec_Db.GetNextTipTimeStr(NextTipTime.Value, false);
                     }
                 }
             }
@@ -340,7 +339,7 @@ namespace TimeClock.DbOp
         /// </summary>
         public int IsTemp { get; set; } = 0;
         TimeClock.API.SoundPlay sound { get; set; } = new API.SoundPlay();
-        private int _CloseMinute = -1;
+        private int _CloseSecond = -1;
         private bool _HaveCloseMinute = false;
         public FrmTip()
         {
@@ -362,7 +361,7 @@ namespace TimeClock.DbOp
 
             // AutoCloseMinute is in minutes and the countdown runs in seconds, one per 1000 ms
             // tick. A setting of 2 gives 120. A value of 0 or less turns the countdown off.
-            _CloseMinute = Obvitec_Info.AutoCloseMinute * 60;
+            _CloseSecond = Obvitec_Info.AutoCloseMinute * 60;
             _HaveCloseMinute = Obvitec_Info.AutoCloseMinute > 0;
             if (!_HaveCloseMinute)
             {
@@ -411,7 +410,6 @@ namespace TimeClock.DbOp
                 return;
             }
             NextTipInfo nextTipInfo = (NextTipInfo)ryComboBox1.SelectedItem;
-            talveVik.DataProvider MyDb = new talveVik.DataProvider();
             talveVik.IDbInterface db = Obvitec_Db.CreateDataProvider(Obvitec_Db.dataType);
             if (db.ConnDb(Obvitec_Db.SQLConnStr) == 1)
             {
@@ -435,20 +433,20 @@ namespace TimeClock.DbOp
         /// Turns a count of seconds into hours, minutes and seconds text, leaving out zero parts.
         /// 3725 gives 1小时2分钟5秒 and 60 gives 1分钟. 0 gives an empty string.
         /// </summary>
-        internal static string bc(int size)
+        internal static string GetTimeStr(int seconds)
         {
             string RetValue = "";
-            int hour = size / 60 / 60;
+            int hour = seconds / 60 / 60;
             if (hour > 0)
             {
                 RetValue = hour + "小时";
             }
-            int minute = (size - hour * 3600) / 60;
+            int minute = (seconds - hour * 3600) / 60;
             if (minute > 0)
             {
                 RetValue += minute + "分钟";
             }
-            int second = size - hour * 3600 - minute * 60;  //g.获取剩余秒
+            int second = seconds - hour * 3600 - minute * 60;  //g.获取剩余秒
             if (second > 0)
             {
                 RetValue += second + "秒";
@@ -459,12 +457,12 @@ namespace TimeClock.DbOp
         {
             if (_HaveCloseMinute)
             {
-                _CloseMinute--;
+                _CloseSecond--;
                 // The label is only updated while time remains. On reaching zero the timer is
                 // stopped before Close so no further tick runs.
-                if (_CloseMinute > 0)
+                if (_CloseSecond > 0)
                 {
-                    LblCloseTime.Text = "本界面将在 " + bc(_CloseMinute) + " 后关闭";
+                    LblCloseTime.Text = "本界面将在 " + GetTimeStr(_CloseSecond) + " 后关闭";
                 }
                 else
                 {
