@@ -60,7 +60,7 @@ namespace TimeClock
                             }
                             else
                             {
-                                long t = (Obvitec_Db.GetSetting("SaveSchedule", "0")).ToInt64();
+                                long t = Obvitec_Db.GetSetting("SaveSchedule", "0").ToInt64();
                                 if (t > 0)
                                 {
                                     Obvitec_Info.Timer_index = t;
@@ -136,7 +136,7 @@ namespace TimeClock
             }
 
             // A registered tip view is told to refresh. A zero handle means none is registered.
-            if (Obvitec_Info.TipViewHandle != (IntPtr)0)
+            if (Obvitec_Info.TipViewHandle != IntPtr.Zero)
             {
                 //发送提示视图刷新事件
                 galreNo.Win32.SendMessage(Obvitec_Info.TipViewHandle, 17189, 100, 1001);
@@ -284,15 +284,15 @@ namespace TimeClock
                                 quadaDex.Storage storage = new Storage(dr["SetXML"].ToString());
                                 storage.SelectNodeBySet();
                                 string action = storage.GetAttrValue("ActionId");
-                                string ra_File = (storage.GetAttrValue("File"));
-                                string ra_Pram = (storage.GetAttrValue("Pram"));
+                                string file = storage.GetAttrValue("File");
+                                string pram = storage.GetAttrValue("Pram");
                                 switch (action)
                                 {
                                     case "OpenUrl":
-                                        quadaDex.RyFiles.RunFile(ra_File, "");
+                                        quadaDex.RyFiles.RunFile(file, "");
                                         break;
                                     case "OpenFile":
-                                        quadaDex.RyFiles.RunFile(ra_File, ra_Pram);
+                                        quadaDex.RyFiles.RunFile(file, pram);
                                         break;
                                 }
                             }
@@ -410,7 +410,7 @@ namespace TimeClock
                         }
                         else
                         {
-                            long t = (Obvitec_Db.GetSetting("SaveSchedule", "0")).ToInt64();
+                            long t = Obvitec_Db.GetSetting("SaveSchedule", "0").ToInt64();
                             if (t > 0)
                             {
                                 Obvitec_Info.Timer_index = t;
@@ -431,7 +431,7 @@ namespace TimeClock
             if (Obvitec_Info.RestTip_On && Obvitec_Info.SaveSchedule)
             {
                 Obvitec_Db.SetSetting("SaveSchedule", Obvitec_Info.Timer_index.ToString());
-                Obvitec_Db.SetSetting("CloseTime", (DateTime.Now.ToTimeStamp()).ToString());
+                Obvitec_Db.SetSetting("CloseTime", DateTime.Now.ToTimeStamp().ToString());
             }
         }
 
@@ -593,7 +593,7 @@ namespace TimeClock
                                         //推迟
                                         AddRestRecord(new RestInfo()
                                         {
-                                            UserSecondTime = (frm.IsDelay * 60),
+                                            UserSecondTime = frm.IsDelay * 60,
                                             Mode = 4
                                         });
 
@@ -714,8 +714,8 @@ namespace TimeClock
                                 DateTime NextTipTime = dr["NextTipTime"].ToDateTime();
 
                                 string action = storage.GetAttrValue("ActionId");
-                                string nx_File = quadaDex.RyFiles.GetRealPath(storage.GetAttrValue("File"));
-                                string nx_Pram = storage.GetAttrValue("Pram");
+                                string file = quadaDex.RyFiles.GetRealPath(storage.GetAttrValue("File"));
+                                string pram = storage.GetAttrValue("Pram");
                                 #region 声音
                                 bool sound_on = storage.GetAttrValue("sound_on", true);
                                 string sound_file = storage.GetAttrValue("sound", Obvitec_Info.SysDbFolder + @"\animation\sound\tip.wav");
@@ -748,15 +748,15 @@ namespace TimeClock
                                         _run_pram = action;
                                         break;
                                     case "OpenUrl":
-                                        _run_file = nx_File;
+                                        _run_file = file;
                                         break;
                                     case "OpenFile":
-                                        _run_file = (nx_File);
-                                        _run_pram = (nx_Pram);
+                                        _run_file = file;
+                                        _run_pram = pram;
                                         break;
                                     case "Speaker":
 
-                                        _run_file = (nx_File);
+                                        _run_file = file;
                                         break;
                                 }
 
@@ -772,8 +772,8 @@ namespace TimeClock
                                     MsgText = dr["MsgText"].ToString(),
                                     ActionId = action,
                                     isSysAction = _run_file != "",
-                                    File = nx_File,
-                                    Pram = nx_Pram
+                                    File = file,
+                                    Pram = pram
                                 };
 
                                 #region 更新提醒时间
@@ -994,7 +994,6 @@ namespace TimeClock
                 stype = 1;
             }
 
-            talveVik.DataProvider DataProvider = new talveVik.DataProvider();
             talveVik.IDbInterface DbInterface = Obvitec_Db.CreateDataProvider(Obvitec_Db.dataType);
             int pr = DbInterface.ConnDb(Obvitec_Db.WorkInfo_ConnStr);
             if (pr == 1)
