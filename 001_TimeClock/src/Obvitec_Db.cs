@@ -68,7 +68,6 @@ namespace TimeClock
 
         public static void SetSetting(string name,string value)
         {
-            DataProvider provider = new DataProvider();
 
             IDbInterface db = CreateDataProvider(dataType);
             
@@ -240,7 +239,7 @@ namespace TimeClock
                     // Minute steps are aligned to StartTime, not to now. Example: start 08:00,
                     // interval 30, now 09:10: h = 70, 70 - 70 % 30 = 60, giving 09:00; that is not
                     // after now, so 09:30 is returned.
-                    h = ((dt_Now - dt_start).TotalMinutes).ToInt();
+                    h = (dt_Now - dt_start).TotalMinutes.ToInt();
                     // Before StartTime the first alert is StartTime itself.
                     if (h < 0)
                         return dt_start;
@@ -261,7 +260,7 @@ namespace TimeClock
                     }
                 case 1://小时
                     // Same alignment as the minute case, in whole hours from StartTime.
-                    h = ((dt_Now - dt_start).TotalHours).ToInt();
+                    h = (dt_Now - dt_start).TotalHours.ToInt();
                     if (h < 0)
                         return dt_start;
                     else
@@ -280,7 +279,7 @@ namespace TimeClock
                 case 2://天
                     // Day counting uses dates only, so the time of day of now does not shift the
                     // step; the step keeps StartTime's time of day.
-                    h = ((dt_Now.Date - dt_start.Date).TotalDays).ToInt();
+                    h = (dt_Now.Date - dt_start.Date).TotalDays.ToInt();
                     if (h < 0)
                         return dt_start;
                     else
@@ -326,7 +325,7 @@ namespace TimeClock
                         weekIndex = week_str.IndexOf("1");
                         if (weekIndex >= 0)
                         {
-                            return dt_info.AddDays((weekIndex - d1 + 1)).AddDays(7 * interval);
+                            return dt_info.AddDays(weekIndex - d1 + 1).AddDays(7 * interval);
                         }
                         // No day is flagged; a date 100 days in the past is returned so the caller
                         // sees it as already over.
@@ -457,11 +456,11 @@ namespace TimeClock
                         
                         // The month start carrying the alert time, which GetWeekIndexTime needs as
                         // its base.
-                        DateTime embedNowTime = RyDate.GetMonthStart(dt_re).AddHours(dt_start.Hour).AddMinutes(dt_start.Minute);
+                        DateTime monthStartTime = RyDate.GetMonthStart(dt_re).AddHours(dt_start.Hour).AddMinutes(dt_start.Minute);
 
                         bool OK = false;   
 
-                        dt_re = GetWeekIndexTime(embedNowTime, weektype_m, weekindex_m, week_m, out OK);
+                        dt_re = GetWeekIndexTime(monthStartTime, weektype_m, weekindex_m, week_m, out OK);
 
                         // When the weekday position does not exist in this month the next active
                         // month is used directly, without checking its OK flag.
@@ -469,17 +468,17 @@ namespace TimeClock
                         {
                             if (dt_re <= dt_Now)
                             {
-                                dt_re = GetWeekIndexTime(embedNowTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
+                                dt_re = GetWeekIndexTime(monthStartTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
                             }
                             else if (dt_re < dt_start)
                             {
-                                dt_re = GetWeekIndexTime(embedNowTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
+                                dt_re = GetWeekIndexTime(monthStartTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
                             }
                             return dt_re;
                         }
                         else
                         {
-                            return GetWeekIndexTime(embedNowTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
+                            return GetWeekIndexTime(monthStartTime.AddMonths(interval), weektype_m, weekindex_m, week_m, out OK);
                         }
                     }
                 // Yearly: Month is 0-based (0 is January) and day is the same offset used by the
@@ -829,7 +828,7 @@ namespace TimeClock
             {
                 // The day count is only added when it is at least 2 either way, so it is not
                 // repeated next to today or tomorrow.
-                int h = ((timeSpan.TotalDays)).ToInt();
+                int h = timeSpan.TotalDays.ToInt();
                 if (h >= 2)
                 {
                     str += "(还有" + h.ToString() + "天)";
@@ -844,7 +843,7 @@ namespace TimeClock
 
             // Within an hour, minutes are shown; under 600 minutes (10 hours), hours and minutes
             // are shown.
-            int h2 = ((timeSpan.TotalMinutes)).ToInt();
+            int h2 = timeSpan.TotalMinutes.ToInt();
             if (h2 < 60 && h2 >= 0)
             {
                 if (h2 < 1)
@@ -1018,8 +1017,6 @@ namespace TimeClock
         /// <param name="ConnStr">连接字符串</param>
         public static void CreateTable(DataProvider.DataProviderType dataType, string ConnStr)
         {
-            //提供数据库类
-            DataProvider provider = new DataProvider();
             //创建数据库接口
             IDbInterface db = CreateDataProvider(dataType);
 
@@ -1057,7 +1054,7 @@ namespace TimeClock
 
                 //配置表开始
                 quick_sql.Clear();
-                quick_sql.TableName = ("Setting");
+                quick_sql.TableName = "Setting";
                 quick_sql.AddField("sName", "");
                 quick_sql.AddField("sValue", "");
 
@@ -1067,7 +1064,7 @@ namespace TimeClock
                 //配置表结束
 
                 //报时配置表开始
-                quick_sql.TableName = ("HourlyChime");
+                quick_sql.TableName = "HourlyChime";
                 quick_sql.AddField("TimeStr", "");
                 quick_sql.AddField("Path", "");
 
@@ -1078,7 +1075,7 @@ namespace TimeClock
 
                 //待办事项主表
                 quick_sql.Clear();
-                quick_sql.TableName = ("ToDo");
+                quick_sql.TableName = "ToDo";
                 quick_sql.AddField("name", "");
                 quick_sql.AddField("Sorts", 0);
                 quick_sql.AddField("des", "");
@@ -1097,7 +1094,7 @@ namespace TimeClock
 
                 //待办事项日志表
                 quick_sql.Clear();
-                quick_sql.TableName = ("ToDo_logs");
+                quick_sql.TableName = "ToDo_logs";
                 quick_sql.AddField("log_text", "");
                 quick_sql.AddField("log_type", "");
                 quick_sql.AddField("todo_id", 0);
@@ -1135,7 +1132,6 @@ namespace TimeClock
         /// <param name="log_text"></param>
         public static void AddTodo_Log(int todo_id, string log_type, string log_text)
         {
-            DataProvider provider = new DataProvider();
             //创建数据库接口
             IDbInterface db = CreateDataProvider(dataType);
 
@@ -1168,8 +1164,6 @@ namespace TimeClock
         /// <param name="ConnStr">连接字符串</param>
         public static void CreateHolidaysTable(DataProvider.DataProviderType dataType, string ConnStr)
         {
-            //提供数据库类
-            DataProvider provider = new DataProvider();
             //创建数据库接口
             IDbInterface db = CreateDataProvider(dataType);
 
@@ -1194,7 +1188,7 @@ namespace TimeClock
 
                 //配置表开始
                 quick_sql.Clear();
-                quick_sql.TableName = ("Setting");
+                quick_sql.TableName = "Setting";
                 quick_sql.AddField("sName", "");
                 quick_sql.AddField("sValue", "");
 
@@ -1233,7 +1227,7 @@ namespace TimeClock
 
                 //配置表开始
                 quick_sql.Clear();
-                quick_sql.TableName = ("Setting");
+                quick_sql.TableName = "Setting";
                 quick_sql.AddField("sName", "");
                 quick_sql.AddField("sValue", "");
 
@@ -1252,8 +1246,6 @@ namespace TimeClock
         /// <param name="ConnStr">连接字符串</param>
         public static void CreateWorkInfoTable(DataProvider.DataProviderType dataType, string ConnStr)
         {
-            //提供数据库类
-            DataProvider provider = new DataProvider();
             //创建数据库接口
             IDbInterface db = CreateDataProvider(dataType);
             //连接数据库
@@ -1272,7 +1264,7 @@ namespace TimeClock
 
                 //配置表开始
                 quick_sql.Clear();
-                quick_sql.TableName = ("Setting");
+                quick_sql.TableName = "Setting";
                 quick_sql.AddField("sName", "");
                 quick_sql.AddField("sValue", "");
 
@@ -1290,7 +1282,6 @@ namespace TimeClock
         /// <returns></returns>
         public static void AddTip(string MsgTitle, string MsgText, DateTime dt, int isTemp, string RunTimeStr)
         {
-            int menu = 3;
             // Seconds and smaller parts are removed so the stored time matches minute-based
             // comparisons.
             DateTime datetime = dt.Date.AddHours(dt.Hour).AddMinutes(dt.Minute);
@@ -1304,7 +1295,7 @@ namespace TimeClock
             RyQuickSQL quick_sql = new RyQuickSQL("Dingshi");
             quick_sql.AddField("MsgTitle", MsgTitle);
             quick_sql.AddField("MsgText", MsgText);
-            quick_sql.AddField("modtype", menu);
+            quick_sql.AddField("modtype", 3);
             quick_sql.AddField("Interval", 1);
             quick_sql.AddField("RunTime", datetime);
             quick_sql.AddField("StartTime", datetime);
@@ -1329,7 +1320,6 @@ namespace TimeClock
             quick_sql.AddField("Enabled", 1);
             quick_sql.AddField("NoShow", 0);
 
-            DataProvider provider = new DataProvider();
             //创建数据库接口
             IDbInterface db = CreateDataProvider(dataType);
 
