@@ -138,24 +138,24 @@ namespace TimeClock.DbOp
         }
         private void BtnOK_Click(object sender, EventArgs e)
         {
-            string b(CheckBox chk) => chk.Checked ? "1" : "0";
+            string checkedStr(CheckBox chk) => chk.Checked ? "1" : "0";
             int oldInterval = Obvitec_Info.RestInteval;
-            Obvitec_Db.SetSetting("RestTip_On", b(ChkRestTip_On));
+            Obvitec_Db.SetSetting("RestTip_On", checkedStr(ChkRestTip_On));
             Obvitec_Db.SetSetting("RestInteval", NumRestInteval.Value.ToString());
             Obvitec_Db.SetSetting("Rest", NumRest.Value.ToString());
-            Obvitec_Db.SetSetting("TipBeforeRest", b(ChkTipBeforeRest));
-            Obvitec_Db.SetSetting("SoundBeforeRest", b(ChkSoundBeforeRest));
-            Obvitec_Db.SetSetting("StopRestByFullScreen", b(ChkStopRestByFullScreen));
-            Obvitec_Db.SetSetting("StopRestByIdle", b(ChkStopRestByIdle));
+            Obvitec_Db.SetSetting("TipBeforeRest", checkedStr(ChkTipBeforeRest));
+            Obvitec_Db.SetSetting("SoundBeforeRest", checkedStr(ChkSoundBeforeRest));
+            Obvitec_Db.SetSetting("StopRestByFullScreen", checkedStr(ChkStopRestByFullScreen));
+            Obvitec_Db.SetSetting("StopRestByIdle", checkedStr(ChkStopRestByIdle));
             Obvitec_Db.SetSetting("IdleMinute", NumIdleMinute.Value.ToString());
-            Obvitec_Db.SetSetting("IdleOver_On", b(ChkIdleOver_On));
+            Obvitec_Db.SetSetting("IdleOver_On", checkedStr(ChkIdleOver_On));
             Obvitec_Db.SetSetting("IdleOverMinute", NumIdleOverMinute.Value.ToString());
-            Obvitec_Db.SetSetting("SaveSchedule_On", b(ChkSaveSchedule));
-            Obvitec_Db.SetSetting("FullScreenTip", b(ChkFullScreenTip));
+            Obvitec_Db.SetSetting("SaveSchedule_On", checkedStr(ChkSaveSchedule));
+            Obvitec_Db.SetSetting("FullScreenTip", checkedStr(ChkFullScreenTip));
             Obvitec_Db.SetSetting("AutoCloseMinute", NumAutoCloseMinute.Value.ToString());
             Obvitec_Db.SetSetting("MusicVolume", NumMusicVolume.Value.ToString());
-            Obvitec_Db.SetSetting("HourlyChime_On", b(ChkHourlyChime_On));
-            Obvitec_Db.SetSetting("CalcWorkInfo", b(ChkCalcWorkInfo));
+            Obvitec_Db.SetSetting("HourlyChime_On", checkedStr(ChkHourlyChime_On));
+            Obvitec_Db.SetSetting("CalcWorkInfo", checkedStr(ChkCalcWorkInfo));
             Obvitec_Db.SetSetting("Speaker", TxtSpeaker.Text.Trim());
             Obvitec_Db.SetSetting("SpeakerRate", NumSpeakerRate.Value.ToString());
             Obvitec_Db.SetSetting("SpeakerVolume", NumSpeakerVolume.Value.ToString());
