@@ -79,9 +79,6 @@ namespace galreNo
     [System.Drawing.ToolboxBitmap(typeof(System.Windows.Forms.ComboBox))]
     public class ComboBoxEx : ComboBox
     {
-        private const int WM_PAINT = 0x000F;
-        private const int WM_CTLCOLOREDIT = 0x0133;
-
         [DllImport("user32.dll ", EntryPoint = "GetWindowDC")]
         static extern IntPtr GetWindowDC(IntPtr hWnd);
 
@@ -201,7 +198,7 @@ namespace galreNo
 
             // Runs after base.WndProc so the border is drawn over the control's own painting;
             // drawing first would let the default paint cover it.
-            if (m.Msg == WM_PAINT || m.Msg == WM_CTLCOLOREDIT)  //重绘控件边框的消息
+            if (m.Msg == WinConst.WM_PAINT || m.Msg == WinConst.WM_CTLCOLOREDIT)  //重绘控件边框的消息
             {
                 // GetWindowDC covers the whole window including the non-client area, so the border
                 // rectangle starts at 0,0 and spans Width by Height.

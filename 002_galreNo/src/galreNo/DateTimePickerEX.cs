@@ -22,9 +22,9 @@ namespace galreNo
 		protected override void WndProc(ref Message m)
 		{
 			base.WndProc(ref m);
-			// Same border overpaint as RyComboBox: WM_PAINT or 307, drawn after the base paint and
-			// released with ReleaseDC.
-			if ((m.Msg == 0xf || m.Msg == 307)) {
+			// Same border overpaint as RyComboBox: drawn after the base paint and released with
+			// ReleaseDC.
+			if (m.Msg == WinConst.WM_PAINT || m.Msg == WinConst.WM_CTLCOLOREDIT) {
 				IntPtr hdc = Win32.GetWindowDC(m.HWnd);
 				if (hdc.ToInt32() == 0)
 					return;

@@ -21,7 +21,7 @@ namespace galreNo
         /// Both the tile spacing and the scroll events go through native messages, so they depend
         /// on the window handle.
         /// </summary>
-        private const int LVM_SETICONSPACING = 0x1000 + 53;
+        private const int LVM_SETICONSPACING = LVM_FIRST + 53;
 
         #endregion
 

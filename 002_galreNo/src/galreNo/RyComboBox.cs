@@ -55,14 +55,14 @@ namespace galreNo
 		/// Returns True if an Undo operation is available.
 		/// </summary>
 		public bool CanUndo {
-			get { return (mUndoList.Count > 0); }
+			get { return mUndoList.Count > 0; }
 		}
 
 		/// <summary>
 		/// Returns True if a Redo operation is available.
 		/// </summary>
 		public bool CanRedo {
-			get { return (mRedoStack.Count > 0); }
+			get { return mRedoStack.Count > 0; }
 		}
 
 		/// <summary>
@@ -220,10 +220,9 @@ namespace galreNo
 		protected override void WndProc(ref Message m)
 		{
 			base.WndProc(ref m);
-			// The border is drawn after the base paint so it sits on top: 0xf is WM_PAINT and 307
-			// is WM_CTLCOLOREDIT. GetWindowDC covers the whole window, non-client area included,
-			// and each DC obtained is released with ReleaseDC.
-			if ((m.Msg == 0xf || m.Msg == 307)) {
+			// The border is drawn after the base paint so it sits on top. GetWindowDC covers the
+			// whole window, non-client area included, and each DC obtained is released with ReleaseDC.
+			if (m.Msg == WinConst.WM_PAINT || m.Msg == WinConst.WM_CTLCOLOREDIT) {
 				IntPtr hdc = GetWindowDC(m.HWnd);
 				if (hdc.ToInt32() == 0)
 					return;

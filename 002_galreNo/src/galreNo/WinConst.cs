@@ -1,13 +1,17 @@
 namespace galreNo
 {
     /// <summary>
-    /// Win32 message codes and WM_MOUSEACTIVATE return values used by the strip controls.
+    /// Win32 message codes and WM_MOUSEACTIVATE return values used by the controls.
     /// </summary>
     public class WinConst
     {
         public const uint WM_MOUSEMOVE = 0x0200;
 
         public const uint WM_MOUSEACTIVATE = 0x0021;
+
+        public const uint WM_PAINT = 0x000F;
+
+        public const uint WM_CTLCOLOREDIT = 0x0133;
 
         public const uint MA_ACTIVATE = 0x0001;
 
