@@ -19,7 +19,7 @@ namespace talveVik
         /// <summary>
         /// 数据连接字符串
         /// </summary>
-        public string fv_ConnStr = "";
+        public string ConnStr = "";
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -32,7 +32,7 @@ namespace talveVik
         /// <param name="ConnStr"></param>
         public MSSQLDb(string ConnStr)
         {
-            fv_ConnStr = ConnStr;
+            this.ConnStr = ConnStr;
         }
         /// <summary>
         /// 构造函数
@@ -46,9 +46,9 @@ namespace talveVik
             // An empty user id switches to Windows authentication with pooling off. A null user id
             // takes the SQL login branch.
             if (uId == "")
-                fv_ConnStr = "Data Source=" + DataSource + ";database=" + DbName + ";Integrated Security=True;Pooling=False";
+                ConnStr = "Data Source=" + DataSource + ";database=" + DbName + ";Integrated Security=True;Pooling=False";
             else
-            fv_ConnStr = "Data Source=" + DataSource + ";database=" + DbName + ";uid=" + uId + ";pwd=" + pwd;
+            ConnStr = "Data Source=" + DataSource + ";database=" + DbName + ";uid=" + uId + ";pwd=" + pwd;
         }
         /// <summary>
         /// The finalizer closes the connection when Dispose was not called. Dispose suppresses it
@@ -68,7 +68,7 @@ namespace talveVik
                 // A new connection replaces any earlier one without closing it, so call CloseDb
                 // first when reconnecting.
                 SQL_cn = new SqlConnection();
-                SQL_cn.ConnectionString = fv_ConnStr;
+                SQL_cn.ConnectionString = ConnStr;
                 SQL_cn.Open();
                 // IsOpened uses 1 for open, 0 for closed by CloseDb, and -1 for a failed open. It
                 // starts at 0.
