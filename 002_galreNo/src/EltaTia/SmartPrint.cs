@@ -423,7 +423,7 @@ namespace EltaTia
             bool IsOK = true;
             foreach (DictionaryEntry item in dt_list)
             {
-                if (!(((HashItem)item.Value).ReadEnd))
+                if (!((HashItem)item.Value).ReadEnd)
                 {
                     IsOK = false;
                     break;

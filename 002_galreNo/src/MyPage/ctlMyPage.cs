@@ -804,9 +804,7 @@ namespace MyPage
                 whereSql = " where " + whereSQL;
             }
 
-            string PageCountSQL = "select count(*) from " + tableName + whereSql;
-
-            return PageCountSQL;
+            return "select count(*) from " + tableName + whereSql;
         }
         /// <summary>
         /// 设置MSSQL的分页查询语句
@@ -859,9 +857,7 @@ namespace MyPage
             }
             // Counts the same numbered subquery used for paging; the order text does not change
             // the count.
-            string PageCountSQL = "select count(*) from (select *,(ROW_NUMBER() OVER" + orderBySql2 + ") as myrow from " + tableName + whereSql2 + ") as t";
-
-            return PageCountSQL;
+            return "select count(*) from (select *,(ROW_NUMBER() OVER" + orderBySql2 + ") as myrow from " + tableName + whereSql2 + ") as t";
         }
 
 
@@ -929,9 +925,7 @@ namespace MyPage
                 whereSql = " where " + whereSQL;
             }
 
-            string PageCountSQL = "select count(*) from " + tableName + whereSql;
-
-            return PageCountSQL;
+            return "select count(*) from " + tableName + whereSql;
         }
 
         /// <summary>

@@ -52,8 +52,7 @@ namespace QuickMsg
 			// The shared memory block named by id records the main window handle; if it already
 			// exists another main program holds the id, and this instance is left inactive with no
 			// hook installed.
-			bool b = RyMemoryShare.ReadFromMemory(1024, typeof(long), id) == null;
-			if (b)
+			if (RyMemoryShare.ReadFromMemory(1024, typeof(long), id) == null)
 			{
 				// Stores the handle as a long so clients can find the main window by the same id.
 				RyMemoryShare.WriteToMemory(1024, _form.Handle.ToInt64(), id);

@@ -81,7 +81,7 @@ namespace WelveVio
 
                 // Capacity is in bytes and is divided down to whole GiB, so a module under 1 GiB
                 // counts as 0GB. For example, 8589934592 bytes gives 8.
-                long GB = (long)props["Capacity"].Value.ToInt64() / 1024 / 1024 / 1024; //内存容量
+                long GB = props["Capacity"].Value.ToInt64() / 1024 / 1024 / 1024; //内存容量
                 allGB += GB;
                 string manufacturer = ObjToStr(props["Manufacturer"].Value);
                 int clockspeed = props["Speed"].Value.ToInt();
@@ -612,7 +612,7 @@ namespace WelveVio
                 // Monitor manufacture date comes from EDID year and week. Both must be positive to
                 // be shown.
                 int builddate = GetValue("YearOfManufacture").ToInt();
-                int month = GetValue("WeekOfManufacture").ToInt();
+                int week = GetValue("WeekOfManufacture").ToInt();
                 if (ManufacturerName.Length > 0 && strName.Length > 0)
                 {
                     if (strName.StartsWith(ManufacturerName))
@@ -626,11 +626,11 @@ namespace WelveVio
 
                 }
 
-                if (builddate > 0 && month > 0)
+                if (builddate > 0 && week > 0)
                 {
                     // The week is converted to a month by adding week*7 days to 1 January. For
                     // example, week 10 of 2020 gives 11 March, which is month 3.
-                    DateTime dt = new DateTime(builddate, 1, 1).AddDays(month * 7);
+                    DateTime dt = new DateTime(builddate, 1, 1).AddDays(week * 7);
                     int dtmon = dt.Month;
                     //月数
                     tmpstr += "(" + builddate.ToString() + "年" + dtmon.ToString() + "月)";

@@ -116,7 +116,7 @@ namespace galreNo
             }
             set
             {
-                base[index] = (ChromeTabPage)value;
+                base[index] = value;
             }
         }
 

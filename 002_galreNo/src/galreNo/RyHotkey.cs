@@ -63,9 +63,9 @@ namespace galreNo
                     num |= 1;
                 if ((this.m_Modifiers & Keys.Control) != Keys.None)
                     num |= 2;
-                if (((((this.m_Modifiers & Keys.Shift) != Keys.None) || ((this.m_Modifiers & Keys.KeyCode) == Keys.LShiftKey)) || (((this.m_Modifiers & Keys.KeyCode) == Keys.RShiftKey))))
+                if ((((this.m_Modifiers & Keys.Shift) != Keys.None) || ((this.m_Modifiers & Keys.KeyCode) == Keys.LShiftKey)) || ((this.m_Modifiers & Keys.KeyCode) == Keys.RShiftKey))
                     num |= 4;
-                if ((((this.m_Modifiers & Keys.LWin) != Keys.None) || ((this.m_Modifiers & Keys.RWin) != Keys.None)))
+                if (((this.m_Modifiers & Keys.LWin) != Keys.None) || ((this.m_Modifiers & Keys.RWin) != Keys.None))
                     num |= 8;
                 return num;
             }

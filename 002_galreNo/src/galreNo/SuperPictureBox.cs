@@ -98,8 +98,7 @@ namespace galreNo
         public void LoadFromFile(String path)
         {
             // No marshalling here, so it must be called on the UI thread.
-            Image ImageA = RyImage.LoadPic(path);
-            this.Image = ImageA;
+            this.Image = RyImage.LoadPic(path);
         }
 
         /// <summary>

@@ -495,9 +495,9 @@ namespace quadaDex
         {
             try
             {
-                // The enum is cast through int to uint so the stored DWORD equals the member
+                // The enum is cast to uint so the stored DWORD equals the member
                 // value, e.g. IE10Forced gives 10001.
-                return SetValue(RegRoot, UseSystemBit, @"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION", filename, (uint)(int)IEMode);
+                return SetValue(RegRoot, UseSystemBit, @"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION", filename, (uint)IEMode);
             }
             catch
             {

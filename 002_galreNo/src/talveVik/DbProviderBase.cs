@@ -76,8 +76,7 @@ namespace talveVik
         }
         public int GetCount(string tableName, string wheresql)
         {
-            DataSet ds = ReadData("select count(*) from " + tableName + Where(wheresql), GetParameter());
-            return new DataProvider().GetValue(ds);
+            return new DataProvider().GetValue(ReadData("select count(*) from " + tableName + Where(wheresql), GetParameter()));
         }
         public string GetPageSQL(string tableName, string wheresql, string orderSQL)
         {

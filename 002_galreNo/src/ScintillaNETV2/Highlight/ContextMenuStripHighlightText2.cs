@@ -101,7 +101,7 @@ namespace ScintillaNETV2.Highlight
         {
             if (!(SourceControl is Scintilla))
                 return;
-            Scintilla rt = ((Scintilla)SourceControl);
+            Scintilla rt = (Scintilla)SourceControl;
             // Deletes exactly the selected span, starting at SelectionStart and running
             // SelectedText.Length characters.
             rt.DeleteRange(rt.SelectionStart, rt.SelectedText.Length);
@@ -127,7 +127,7 @@ namespace ScintillaNETV2.Highlight
             // state they had last.
             if (!(SourceControl is Scintilla))
                 return;
-            Scintilla rt = ((Scintilla)SourceControl);
+            Scintilla rt = (Scintilla)SourceControl;
             for (int i = 0; i < Items.Count; i++)
             {
                 ToolStripItem tsi = Items[i];

@@ -830,13 +830,11 @@ namespace ScintillaNETV2.Highlight
 
         public ToolStripSeparator AddSeparatorMenu()
         {
-            var menu = contextMenuStripHighlightText21.AddSeparatorMenu();
-            return menu;
+            return contextMenuStripHighlightText21.AddSeparatorMenu();
         }
         public ToolStripMenuItem AddMenu(string name,string tag) 
         {
-            var menu = contextMenuStripHighlightText21.AddMenu(name, tag);
-            return menu;
+            return contextMenuStripHighlightText21.AddMenu(name, tag);
         }
 
         public override ContextMenuStrip ContextMenuStrip
